@@ -7,7 +7,6 @@ using SimpleJSON;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
-using Assets.Scripts.SaveLoad;
 
 /// <summary>
 /// Builds the galaxy map from the rule files and the seed, once per scene load of GalaxyViewScene.

@@ -1,5 +1,5 @@
 using System;
-using Assets.Scripts.BaseClasses;
+using BaseClasses;
 using Assets.Scripts.Managers;
 using UnityEngine;
 using Vectrosity;

@@ -1,0 +1,155 @@
+// Stand-in for the Unity engine: colliders, rigidbodies and physics as src/ reads them: rays
+// against collider bounds, ignored pairs and layers, and OnCollisionEnter when the bounds of two
+// colliders begin to overlap where one of them moved this frame.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+        internal Vector3 _lastPosition = new Vector3(float.NaN, 0, 0);
+        protected virtual Bounds LocalBounds { get { return new Bounds(Vector3.zero, Vector3.one); } }
+        public Bounds bounds { get { return WorldBox.Of(transform, LocalBounds); } }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center = Vector3.zero;
+        public Vector3 size = Vector3.one;
+        protected override Bounds LocalBounds { get { return new Bounds(center, size); } }
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center = Vector3.zero;
+        public float radius = 0.5f;
+        protected override Bounds LocalBounds { get { return new Bounds(center, Vector3.one * radius * 2); } }
+    }
+
+    public class MeshCollider : Collider
+    {
+        protected override Bounds LocalBounds
+        {
+            get { var f = GetComponent<MeshFilter>(); return f != null ? f.sharedMesh.bounds : base.LocalBounds; }
+        }
+    }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity;
+        public bool isKinematic, useGravity;
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider;
+        public Vector3 point;
+        public float distance;
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+    }
+
+    public struct ContactPoint
+    {
+        public Vector3 point, normal;
+    }
+
+    public class Collision
+    {
+        public Collider collider;
+        public ContactPoint[] contacts;
+        public GameObject gameObject { get { return collider.gameObject; } }
+        public Transform transform { get { return collider.transform; } }
+    }
+
+    public static class Physics
+    {
+        public const int DefaultRaycastLayers = ~4;
+        private static readonly HashSet<KeyValuePair<Collider, Collider>> _ignored = new HashSet<KeyValuePair<Collider, Collider>>();
+        private static readonly HashSet<int> _ignoredLayers = new HashSet<int>();
+        private static readonly HashSet<KeyValuePair<Collider, Collider>> _touching = new HashSet<KeyValuePair<Collider, Collider>>();
+
+        internal static void Reset() { _ignored.Clear(); _ignoredLayers.Clear(); _touching.Clear(); }
+
+        private static IEnumerable<Collider> Live()
+        {
+            return Object.FindObjectsOfType<Collider>().Where(c => c.enabled);
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            var ray = new Ray(origin, direction);
+            hitInfo = default(RaycastHit);
+            float best = float.MaxValue;
+            foreach (var c in Live())
+            {
+                float d;
+                if ((layerMask & (1 << c.gameObject.layer)) == 0 || !c.bounds.IntersectRay(ray, out d) || d > maxDistance || d >= best) continue;
+                best = d;
+                hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
+            }
+            return hitInfo.collider != null;
+        }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
+        }
+
+        private static KeyValuePair<Collider, Collider> Pair(Collider a, Collider b)
+        {
+            return a.GetHashCode() <= b.GetHashCode() ? new KeyValuePair<Collider, Collider>(a, b) : new KeyValuePair<Collider, Collider>(b, a);
+        }
+
+        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true)
+        {
+            if (a == null || b == null) return;
+            if (ignore) _ignored.Add(Pair(a, b)); else _ignored.Remove(Pair(a, b));
+        }
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            int key = System.Math.Min(layer1, layer2) * 32 + System.Math.Max(layer1, layer2);
+            if (ignore) _ignoredLayers.Add(key); else _ignoredLayers.Remove(key);
+        }
+
+        /// <summary>Sends OnCollisionEnter to both objects of each pair that began to overlap, where one side moved this frame.</summary>
+        internal static void Contacts()
+        {
+            var all = Live().ToList();
+            var moved = all.Where(c => c.transform.position != c._lastPosition).ToList();
+            var bounds = all.ToDictionary(c => c, c => c.bounds);
+            var now = new HashSet<KeyValuePair<Collider, Collider>>();
+            foreach (var a in moved)
+                foreach (var b in all)
+                {
+                    if (a == b || a.gameObject == b.gameObject || !bounds[a].Intersects(bounds[b])) continue;
+                    int l1 = a.gameObject.layer, l2 = b.gameObject.layer;
+                    var pair = Pair(a, b);
+                    if (_ignored.Contains(pair) || _ignoredLayers.Contains(System.Math.Min(l1, l2) * 32 + System.Math.Max(l1, l2))) continue;
+                    now.Add(pair);
+                }
+            foreach (var c in all) c._lastPosition = c.transform.position;
+            foreach (var pair in now.Where(p => !_touching.Contains(p)).ToList())
+            {
+                var point = (pair.Key.bounds.center + pair.Value.bounds.center) * 0.5f;
+                Send(pair.Key, pair.Value, point);
+                Send(pair.Value, pair.Key, point);
+            }
+            _touching.RemoveWhere(p => !p.Key || !p.Value || !p.Key.bounds.Intersects(p.Value.bounds));
+            _touching.UnionWith(now);
+        }
+
+        private static void Send(Collider self, Collider other, Vector3 point)
+        {
+            if (!self || !other) return;
+            var collision = new Collision { collider = other, contacts = new[] { new ContactPoint { point = point } } };
+            foreach (var b in self.GetComponents<MonoBehaviour>())
+            {
+                try { Engine.Call(b, "OnCollisionEnter", collision); }
+                catch (System.Exception e) { Debug.LogException(e); }
+            }
+        }
+    }
+}
