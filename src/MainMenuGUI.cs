@@ -76,13 +76,13 @@ public class MainMenuGUI : MonoBehaviour
     {
         if (Directory.Exists(Application.persistentDataPath + @"/saves/autosave"))
         {
-            this._contButton = GameObject.Find("Continue");
+            if (this._contButton == null) this._contButton = GameObject.Find("Continue");
             this._contButton.SetActive(true);
             this.ContGreyed.SetActive(false);
         }
         else
         {
-            this._contButton = GameObject.Find("Continue");
+            if (this._contButton == null) this._contButton = GameObject.Find("Continue");
             this._contButton.SetActive(false);
             this.ContGreyed.SetActive(true);
         }

@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -43,12 +44,17 @@ namespace UnityEngine
             Time.frameCount = 0;
             Application.loadedLevelName = null;
             Input.Reset();
+            Screen.Reset();
+            QualitySettings.Reset();
             Resources.Clear();
             PlayerPrefs.Reload();
             Physics.Reset();
         }
 
         internal static void Register(GameObject go) { Objects.Add(go); }
+
+        /// <summary>The scene's root objects, inactive ones too, in the order they were made.</summary>
+        public static IEnumerable<GameObject> Roots { get { return Objects.Where(g => g.transform.parent == null).ToList(); } }
 
         internal static void Added(Component c)
         {
@@ -105,7 +111,16 @@ namespace UnityEngine
         {
             var m = Method(b.GetType(), name);
             if (m == null) return null;
-            try { return m.Invoke(b, m.GetParameters().Length == 1 ? new[] { arg } : null); }
+            var ps = m.GetParameters();
+            if (ps.Length == 1)
+            {
+                var p = ps[0].ParameterType;
+                if (arg is string && p != typeof(string) && p != typeof(object))
+                    arg = p.IsEnum ? Enum.Parse(p, (string)arg) : Convert.ChangeType(arg, p, CultureInfo.InvariantCulture);
+                else if (arg == null && p.IsValueType) arg = Activator.CreateInstance(p);
+                else if (arg != null && !p.IsInstanceOfType(arg) && arg is IConvertible) arg = Convert.ChangeType(arg, p, CultureInfo.InvariantCulture);
+            }
+            try { return m.Invoke(b, ps.Length == 1 ? new[] { arg } : null); }
             catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
         }
 

@@ -86,8 +86,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width = 1280, height = 720;
+        public static int width, height;
         public static bool fullScreen;
+        internal static void Reset() { SetResolution(1280, 720, false, 60); }
         public static Resolution[] resolutions =
         {
             new Resolution { width = 1280, height = 720, refreshRate = 60 },
@@ -109,6 +110,7 @@ namespace UnityEngine
         public static int vSyncCount, antiAliasing;
         public static AnisotropicFiltering anisotropicFiltering;
         private static int _level;
+        internal static void Reset() { vSyncCount = antiAliasing = _level = 0; anisotropicFiltering = AnisotropicFiltering.Disable; }
         public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { _level = index; }
         public static int GetQualityLevel() { return _level; }
     }
