@@ -13,11 +13,13 @@ public static partial class Scenes
         switch (name)
         {
             case "mainmenu_test": MainMenu(); break;
+            case "GalaxyViewScene": Galaxy(); break;
         }
     }
 
     public static void RegisterPrefabs()
     {
+        RegisterGalaxyPrefabs();
     }
 
     // ---- helpers ----

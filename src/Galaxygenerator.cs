@@ -80,6 +80,7 @@ public class GalaxyGenerator : MonoBehaviour
         galaxySeed = goWrapped.GalaxyId;
         galaxySize = goWrapped.SelectedSize;
         galaxyAnomalies = goWrapped.SelectedAnomalies;
+        galaxyAge = goWrapped.SelectedAge;
 
         // A saved camera position is applied only when x is not 90 and z is not 0.
         if (goWrapped.x != 90 && goWrapped.z != 0)

@@ -91,8 +91,8 @@ namespace Assets.Scripts.Galaxy
                         _currentSystem = (JSONNode)GameManager.Instance.GetCurrentSystem();
                         _curSysName = GameManager.Instance.CurentSystemName;
                         InstantiateStarSystem();
-                        InfoBoxControler.Instance.InitInfoBox(GameManager.Instance.CurentSystemName);
                         SystemViewGUI.Instance.SetSystemName(GameManager.Instance.CurentSystemName);
+                        InfoBoxControler.Instance.InitInfoBox(GameManager.Instance.CurentSystemName);
                     }
                 }
 
