@@ -43,8 +43,8 @@ namespace UnityEngine
             Time.time = 0;
             Time.frameCount = 0;
             Application.loadedLevelName = null;
-            Input.Reset();
             Screen.Reset();
+            Input.Reset();
             QualitySettings.Reset();
             Resources.Clear();
             PlayerPrefs.Reload();

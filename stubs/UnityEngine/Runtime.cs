@@ -74,7 +74,7 @@ namespace UnityEngine
             _keys.Clear();
             for (int i = 0; i < 3; i++) _buttons[i] = false;
             EndFrame();
-            mousePosition = Vector3.zero;
+            mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
         }
     }
 
