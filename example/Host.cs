@@ -139,6 +139,12 @@ public static class Host
         if (slider != null) parts.Add("value=" + slider.sliderValue.ToString(CultureInfo.InvariantCulture));
         var box = go.GetComponent<UICheckbox>();
         if (box != null) parts.Add("checked=" + box.isChecked);
+        var shield = go.GetComponent<ShieldFacing>();
+        if (shield != null) parts.Add("shield=" + shield.shieldFacingStrenght.ToString(CultureInfo.InvariantCulture));
+        var armor = go.GetComponent<ArmorFacing>();
+        if (armor != null) parts.Add("armour=" + armor.armorFacingStrenght.ToString(CultureInfo.InvariantCulture));
+        var ship = go.GetComponent<Assets.Scripts.Level.ObjectAttributes.ShipAttributes>();
+        if (ship != null) parts.Add(ship.ShipClass + " speed=" + ship.ActualShipSpeed.ToString(CultureInfo.InvariantCulture) + " " + go.tag);
         var popup = go.GetComponent<UIPopupList>();
         if (popup != null) parts.Add("selection=" + popup.selection);
         return string.Join(" ", parts);

@@ -14,12 +14,14 @@ public static partial class Scenes
         {
             case "mainmenu_test": MainMenu(); break;
             case "GalaxyViewScene": Galaxy(); break;
+            case "LevelScene": Level(); break;
         }
     }
 
     public static void RegisterPrefabs()
     {
         RegisterGalaxyPrefabs();
+        RegisterLevelPrefabs();
     }
 
     // ---- helpers ----

@@ -66,7 +66,9 @@ public class TacticalGUI : MonoBehaviour {
 
             LeftPanel.FindChild("FriendlyShipLabel").GetComponent<UILabel>().text = _shipObjectLeft.GetComponent<Assets.Scripts.Level.ObjectAttributes.ShipAttributes>().ShipClass.ToString().ToUpper();
         } else if (_shipObjectLeft != null && IsFacingTarget()) {
-            Debug.Log("Shoot");
+            // Fires as the enemy AI's ShootAndEnd does, at the grid distance rounded.
+            float distance = (float)System.Math.Round(GridSpawner.Instance.GridDistance(_shipObjectLeft, shipObject));
+            _shipObjectLeft.GetComponentInChildren<BeamLauncher>().fireBeam(shipObject, distance, 10, 10);
         }
         
     }

@@ -72,15 +72,11 @@ namespace UnityEngine
     {
         public static Bounds Of(Transform t, Bounds local)
         {
-            Vector3 min = Vector3.one * float.MaxValue, max = Vector3.one * float.MinValue;
-            for (int i = 0; i < 8; i++)
-            {
-                var corner = local.center + Vector3.Scale(local.extents, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
-                var p = t.TransformPoint(corner);
-                min = Vector3.Min(min, p);
-                max = Vector3.Max(max, p);
-            }
-            return new Bounds((min + max) * 0.5f, max - min);
+            Quaternion q = t.rotation;
+            Vector3 s = t.lossyScale, e = Vector3.Scale(s, local.extents);
+            Vector3 ax = q * new Vector3(e.x, 0, 0), ay = q * new Vector3(0, e.y, 0), az = q * new Vector3(0, 0, e.z);
+            var extents = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x), Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
+            return new Bounds(t.position + q * Vector3.Scale(s, local.center), extents * 2);
         }
     }
 

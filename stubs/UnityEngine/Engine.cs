@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 
@@ -93,17 +94,31 @@ namespace UnityEngine
             }
         }
 
-        private static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<Type, Dictionary<string, MethodInfo>> _methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 
         private static MethodInfo Method(Type type, string name)
         {
-            var key = type.FullName + ":" + name;
+            Dictionary<string, MethodInfo> byName;
+            if (!_methods.TryGetValue(type, out byName)) _methods[type] = byName = new Dictionary<string, MethodInfo>();
             MethodInfo m;
-            if (_methods.TryGetValue(key, out m)) return m;
+            if (byName.TryGetValue(name, out m)) return m;
             for (var t = type; t != null && m == null; t = t.BaseType)
                 m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .Where(x => x.Name == name && x.GetParameters().Length <= 1).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
-            return _methods[key] = m;
+            return byName[name] = m;
+        }
+
+        private static readonly Dictionary<MethodInfo, Func<MonoBehaviour, object>> _invokers = new Dictionary<MethodInfo, Func<MonoBehaviour, object>>();
+
+        /// <summary>A compiled call of a method that takes nothing, for the frame loop's many calls.</summary>
+        private static Func<MonoBehaviour, object> Invoker(MethodInfo m)
+        {
+            Func<MonoBehaviour, object> f;
+            if (_invokers.TryGetValue(m, out f)) return f;
+            var b = Expression.Parameter(typeof(MonoBehaviour), "b");
+            Expression call = Expression.Call(Expression.Convert(b, m.DeclaringType), m);
+            call = m.ReturnType == typeof(void) ? (Expression)Expression.Block(call, Expression.Constant(null)) : Expression.Convert(call, typeof(object));
+            return _invokers[m] = Expression.Lambda<Func<MonoBehaviour, object>>(call, b).Compile();
         }
 
         /// <summary>Calls the named method of the behaviour, with the argument if it takes one; null when it has none.</summary>
@@ -112,15 +127,13 @@ namespace UnityEngine
             var m = Method(b.GetType(), name);
             if (m == null) return null;
             var ps = m.GetParameters();
-            if (ps.Length == 1)
-            {
-                var p = ps[0].ParameterType;
-                if (arg is string && p != typeof(string) && p != typeof(object))
-                    arg = p.IsEnum ? Enum.Parse(p, (string)arg) : Convert.ChangeType(arg, p, CultureInfo.InvariantCulture);
-                else if (arg == null && p.IsValueType) arg = Activator.CreateInstance(p);
-                else if (arg != null && !p.IsInstanceOfType(arg) && arg is IConvertible) arg = Convert.ChangeType(arg, p, CultureInfo.InvariantCulture);
-            }
-            try { return m.Invoke(b, ps.Length == 1 ? new[] { arg } : null); }
+            if (ps.Length == 0) return Invoker(m)(b);
+            var p = ps[0].ParameterType;
+            if (arg is string && p != typeof(string) && p != typeof(object))
+                arg = p.IsEnum ? Enum.Parse(p, (string)arg) : Convert.ChangeType(arg, p, CultureInfo.InvariantCulture);
+            else if (arg == null && p.IsValueType) arg = Activator.CreateInstance(p);
+            else if (arg != null && !p.IsInstanceOfType(arg) && arg is IConvertible) arg = Convert.ChangeType(arg, p, CultureInfo.InvariantCulture);
+            try { return m.Invoke(b, new[] { arg }); }
             catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
         }
 
@@ -312,24 +325,44 @@ namespace UnityEngine
 
         // ---- the frame ----
 
-        private static List<MonoBehaviour> Behaviours()
+        /// <summary>The components of type T on active objects, found by walking down from the roots.</summary>
+        internal static List<T> Active<T>() where T : Component
         {
-            return Objects.Where(g => g.activeInHierarchy).SelectMany(g => g._components.OfType<MonoBehaviour>()).ToList();
+            var found = new List<T>();
+            foreach (var go in Objects)
+                if (go.transform.parent == null) Collect(go, found);
+            return found;
+        }
+
+        private static void Collect<T>(GameObject go, List<T> found) where T : Component
+        {
+            if (!go._activeSelf) return;
+            foreach (var c in go._components)
+            {
+                var t = c as T;
+                if (t != null) found.Add(t);
+            }
+            foreach (var child in go.transform._children) Collect(child.gameObject, found);
+        }
+
+        private static void Each(List<MonoBehaviour> behaviours, string method, Func<MonoBehaviour, bool> when)
+        {
+            foreach (var b in behaviours)
+                if (!b._destroyed && b.isActiveAndEnabled && when(b) && Method(b.GetType(), method) != null) Safe(b, method, null);
         }
 
         /// <summary>One frame: Start, Update, coroutines, LateUpdate, physics contacts, destroys, then a pending level load.</summary>
         public static void Frame()
         {
             Time.frameCount++;
-            foreach (var b in Behaviours())
+            var behaviours = Active<MonoBehaviour>();
+            foreach (var b in behaviours)
                 if (b._awoken && !b._started && b.isActiveAndEnabled && !b._destroyed) { b._started = true; Safe(b, "Start", null); }
-            foreach (var b in Behaviours())
-                if (b._started && b.isActiveAndEnabled && !b._destroyed) Safe(b, "Update", null);
+            Each(behaviours, "Update", b => b._started);
             foreach (var co in _coroutines.ToList())
                 if (!co.Done && co.WaitUntil <= Time.time + 1e-4f && co.Owner.isActiveAndEnabled) Step(co);
             _coroutines.RemoveAll(c => c.Done);
-            foreach (var b in Behaviours())
-                if (b._started && b.isActiveAndEnabled && !b._destroyed) Safe(b, "LateUpdate", null);
+            Each(behaviours, "LateUpdate", b => b._started);
             Physics.Contacts();
             Time.time += Time.deltaTime;
             foreach (var d in _toDestroy.Where(d => d.Value <= Time.time).ToList())
@@ -351,7 +384,7 @@ namespace UnityEngine
             Application.loadedLevelName = name;
             Build(() => { if (SceneBuilder != null) SceneBuilder(name); });
             if (sendLoaded)
-                foreach (var b in Behaviours()) Safe(b, "OnLevelWasLoaded", 0);
+                foreach (var b in Active<MonoBehaviour>()) Safe(b, "OnLevelWasLoaded", 0);
         }
     }
 }

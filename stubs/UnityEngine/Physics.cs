@@ -75,7 +75,7 @@ namespace UnityEngine
 
         private static IEnumerable<Collider> Live()
         {
-            return Object.FindObjectsOfType<Collider>().Where(c => c.enabled);
+            return Engine.Active<Collider>().Where(c => c.enabled);
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
@@ -86,7 +86,10 @@ namespace UnityEngine
             foreach (var c in Live())
             {
                 float d;
-                if ((layerMask & (1 << c.gameObject.layer)) == 0 || !c.bounds.IntersectRay(ray, out d) || d > maxDistance || d >= best) continue;
+                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                var b = c.bounds;
+                // As in Unity, a collider that holds the ray's origin is not hit.
+                if (b.Contains(origin) || !b.IntersectRay(ray, out d) || d > maxDistance || d >= best) continue;
                 best = d;
                 hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
             }
@@ -118,26 +121,37 @@ namespace UnityEngine
         internal static void Contacts()
         {
             var all = Live().ToList();
-            var moved = all.Where(c => c.transform.position != c._lastPosition).ToList();
-            var bounds = all.ToDictionary(c => c, c => c.bounds);
+            var bounds = new Dictionary<Collider, Bounds>();
+            System.Func<Collider, Bounds> boundsOf = c =>
+            {
+                Bounds found;
+                if (!bounds.TryGetValue(c, out found)) bounds[c] = found = c.bounds;
+                return found;
+            };
+            // A collider whose scripts have not started yet (made this frame) waits for the next
+            // frame, as Unity runs Start before an object's first physics step.
+            // A collider seen for the first time has not moved yet: it is only placed.
+            foreach (var c in all.Where(c => float.IsNaN(c._lastPosition.x))) c._lastPosition = c.transform.position;
+            var moved = all.Where(c => c.transform.position != c._lastPosition && c.GetComponents<MonoBehaviour>().All(b => b._started || !b.enabled)).ToList();
+            var movedSet = new HashSet<Collider>(moved);
             var now = new HashSet<KeyValuePair<Collider, Collider>>();
             foreach (var a in moved)
                 foreach (var b in all)
                 {
-                    if (a == b || a.gameObject == b.gameObject || !bounds[a].Intersects(bounds[b])) continue;
+                    if (a == b || a.gameObject == b.gameObject || !boundsOf(a).Intersects(boundsOf(b))) continue;
                     int l1 = a.gameObject.layer, l2 = b.gameObject.layer;
                     var pair = Pair(a, b);
                     if (_ignored.Contains(pair) || _ignoredLayers.Contains(System.Math.Min(l1, l2) * 32 + System.Math.Max(l1, l2))) continue;
                     now.Add(pair);
                 }
-            foreach (var c in all) c._lastPosition = c.transform.position;
+            foreach (var c in moved) c._lastPosition = c.transform.position;
             foreach (var pair in now.Where(p => !_touching.Contains(p)).ToList())
             {
-                var point = (pair.Key.bounds.center + pair.Value.bounds.center) * 0.5f;
+                var point = (boundsOf(pair.Key).center + boundsOf(pair.Value).center) * 0.5f;
                 Send(pair.Key, pair.Value, point);
                 Send(pair.Value, pair.Key, point);
             }
-            _touching.RemoveWhere(p => !p.Key || !p.Value || !p.Key.bounds.Intersects(p.Value.bounds));
+            _touching.RemoveWhere(p => !p.Key || !p.Value || (movedSet.Contains(p.Key) || movedSet.Contains(p.Value)) && !boundsOf(p.Key).Intersects(boundsOf(p.Value)));
             _touching.UnionWith(now);
         }
 
