@@ -145,6 +145,8 @@ public static class Host
         if (armor != null) parts.Add("armour=" + armor.armorFacingStrenght.ToString(CultureInfo.InvariantCulture));
         var ship = go.GetComponent<Assets.Scripts.Level.ObjectAttributes.ShipAttributes>();
         if (ship != null) parts.Add(ship.ShipClass + " speed=" + ship.ActualShipSpeed.ToString(CultureInfo.InvariantCulture) + " " + go.tag);
+        var turn = go.GetComponent<GlobalControler>();
+        if (turn != null) parts.Add(turn.PlayerMove ? "(the player's turn)" : "(the enemy's turn)");
         var popup = go.GetComponent<UIPopupList>();
         if (popup != null) parts.Add("selection=" + popup.selection);
         return string.Join(" ", parts);

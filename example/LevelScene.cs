@@ -23,10 +23,10 @@ public static partial class Scenes
         Prefab("BeamProjectile", go =>
         {
             go.tag = "Beam";
-            Add<SphereCollider>(go, c => c.radius = 0.1f);
+            Add<SphereCollider>(go, c => c.radius = 0.15f);
             Add<Beam>(go, b => { b.xd = 2; b.dy = 6; b.cost = 10; b.size = 2; b.explosion = (GameObject)Resources.Load("Explosion"); });
             Add<ProjectileLifeTime>(go);
-            Add<ProjectileMove>(go, m => m.speed = 20f);
+            Add<ProjectileMove>(go, m => m.speed = 5f);
         });
         Prefab("Missile", go =>
         {
@@ -93,7 +93,7 @@ public static partial class Scenes
         Add<AudioSource>(beam);
         Add<BeamLauncher>(beam, b => { b.beamPrefab = (GameObject)Resources.Load("BeamProjectile"); b.originShip = go; });
         var shield = Obj("Shield", go);
-        var shieldFacings = Sides.Select(side2 => Facing(shield, "ShieldFacing", "Shield", side2 * 0.45f)).ToArray();
+        var shieldFacings = Sides.Select(side2 => Facing(shield, "ShieldFacing", "Shield", side2 * 0.5f, 0.3f)).ToArray();
         foreach (var f in shieldFacings)
         {
             Add<ShieldFacing>(f);
@@ -101,26 +101,28 @@ public static partial class Scenes
         }
         Add<Shield>(shield, s => { s.shieldClass = 2; s.shipSize = 1.5f; s.shieldFacings = shieldFacings; s.ship = go; });
         var armor = Obj("Armor", go);
-        var armorFacings = Sides.Select(side2 => Facing(armor, "ArmorFacing", "Armor", side2 * 0.35f)).ToArray();
+        var armorFacings = Sides.Select(side2 => Facing(armor, "ArmorFacing", "Armor", side2 * 0.25f, 0.2f)).ToArray();
         foreach (var f in armorFacings) Add<ArmorFacing>(f);
         Add<Armor>(armor, a => { a.structuralHits = 15; a.duranium = true; a.armorFacings = armorFacings; a.ship = go; });
         if (!launchers) return;
         var missiles = Obj("MissileLauncher", go);
+        missiles.transform.localPosition = Vector3.forward * 0.8f;
         Add<AudioSource>(missiles);
         Add<MissileLauncher>(missiles, m => { m.missilePrefab = (GameObject)Resources.Load("Missile"); m.volleySize = 6; m.modelsPerVolley = 2; m.timeBetweenMissiles = 0.1f; });
         var torpedoes = Obj("TorpedoLauncher", go);
+        torpedoes.transform.localPosition = Vector3.forward * 0.8f;
         Add<AudioSource>(torpedoes);
         Add<TorpedoLauncher>(torpedoes, t => { t.torpedoPrefab = (GameObject)Resources.Load("Torpedo"); t.originShip = go; t.volleySize = 4; t.modelsPerVolley = 2; t.timeBetweenTorpedos = 0.1f; });
     }
 
-    private static GameObject Facing(GameObject parent, string name, string tag, Vector3 offset)
+    private static GameObject Facing(GameObject parent, string name, string tag, Vector3 offset, float thickness)
     {
         var go = Obj(name, parent);
         go.tag = tag;
         go.transform.localPosition = offset;
         Add<MeshFilter>(go);
         Add<MeshRenderer>(go);
-        var across = offset.x == 0 ? new Vector3(0.9f, 0.3f, 0.05f) : new Vector3(0.05f, 0.3f, 0.9f);
+        var across = offset.x == 0 ? new Vector3(0.9f, 0.3f, thickness) : new Vector3(thickness, 0.3f, 0.9f);
         Add<BoxCollider>(go, c => c.size = across);
         return go;
     }
@@ -129,6 +131,8 @@ public static partial class Scenes
 
     private static void Level()
     {
+        // The project's physics settings: the grid's layer (10) only takes rays, it collides with nothing.
+        for (int layer = 0; layer < 32; layer++) Physics.IgnoreLayerCollision(10, layer);
         var cam = Camera();
         cam.transform.position = new Vector3(18, 95, -50);
         cam.transform.rotation = Quaternion.Euler(90, 0, 0);

@@ -354,10 +354,9 @@ public class GridSpawner : MonoBehaviour {
 
         while (tempDir != newDir) {
 
-            // This loop never counts the wrap from NorthWest to North, so the step is missing from
-            // the forward count on that path.
             if (tempDir == ShipDirection.NorthWest) {
                 tempDir = ShipDirection.North;
+                counterClockWise++;
             } else {
                 tempDir++;
                 counterClockWise++;

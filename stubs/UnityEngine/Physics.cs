@@ -120,7 +120,11 @@ namespace UnityEngine
         /// <summary>Sends OnCollisionEnter to both objects of each pair that began to overlap, where one side moved this frame.</summary>
         internal static void Contacts()
         {
-            var all = Live().ToList();
+            // A collider whose scripts have not started yet (made this frame) waits for the next
+            // frame, as Unity runs Start before an object's first physics step.
+            // Layers that collide with no layer are left out at once (a grid of tiles, say).
+            var lonely = Enumerable.Range(0, 32).Where(l => Enumerable.Range(0, 32).All(o => _ignoredLayers.Contains(System.Math.Min(l, o) * 32 + System.Math.Max(l, o)))).ToList();
+            var all = Live().Where(c => !lonely.Contains(c.gameObject.layer) && c.GetComponents<MonoBehaviour>().All(b => b._started || !b.enabled)).ToList();
             var bounds = new Dictionary<Collider, Bounds>();
             System.Func<Collider, Bounds> boundsOf = c =>
             {
@@ -128,11 +132,9 @@ namespace UnityEngine
                 if (!bounds.TryGetValue(c, out found)) bounds[c] = found = c.bounds;
                 return found;
             };
-            // A collider whose scripts have not started yet (made this frame) waits for the next
-            // frame, as Unity runs Start before an object's first physics step.
             // A collider seen for the first time has not moved yet: it is only placed.
             foreach (var c in all.Where(c => float.IsNaN(c._lastPosition.x))) c._lastPosition = c.transform.position;
-            var moved = all.Where(c => c.transform.position != c._lastPosition && c.GetComponents<MonoBehaviour>().All(b => b._started || !b.enabled)).ToList();
+            var moved = all.Where(c => c.transform.position != c._lastPosition).ToList();
             var movedSet = new HashSet<Collider>(moved);
             var now = new HashSet<KeyValuePair<Collider, Collider>>();
             foreach (var a in moved)
