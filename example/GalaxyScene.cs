@@ -97,17 +97,8 @@ public static partial class Scenes
         Add<UISlider>(Obj("SoundEffectSlider", drop));
         var confirm = Inactive(Label("ConfirmationBox", gui, "Quit the game?"));
         var load = Inactive(Obj("LoadMenu", gui));
-        var loadSpots = Enumerable.Range(1, 5).Select(i =>
-        {
-            var slot = Obj("LevelBut" + i, load);
-            Add<LoadButtonClick>(slot);
-            foreach (var name in new[] { "CustomName", "ShapeLabel", "SpeciesLabel", "SizeLabel" }) Label(name, slot, "");
-            return slot;
-        }).ToList();
-        var autoSave = Inactive(Obj("AutoSaveButton", load));
-        Add<LoadButtonClick>(autoSave);
-        Label("SizeLabel", autoSave, "");
-        Label("ShapeLabel", autoSave, "");
+        GameObject autoSave;
+        var loadSpots = LoadSlots(load, false, out autoSave);
         var save = Inactive(Obj("SavePanel", gui));
         var saveSpots = Enumerable.Range(1, 5).Select(i =>
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -124,20 +125,8 @@ public static partial class Scenes
         }
 
         var load = Inactive(Obj("LoadScreen", gui));
-        var slots = Enumerable.Range(1, 5).Select(i =>
-        {
-            var slot = Obj("LevelBut" + i, load);
-            Add<LoadButtonClick>(slot);
-            foreach (var name in new[] { "CustomName", "ShapeLabel", "SpeciesLabel", "SizeLabel" }) Label(name, slot, "");
-            var delete = Obj("DeleteButton", slot);
-            Add<DeleteSaveButton>(delete);
-            Add<UISprite>(Obj("Background", delete), b => b.spriteName = "button_disabled");
-            return slot;
-        }).ToList();
-        var autoSave = Inactive(Obj("AutoSaveButton", load));
-        Add<LoadButtonClick>(autoSave);
-        Label("SizeLabel", autoSave, "");
-        Label("ShapeLabel", autoSave, "");
+        GameObject autoSave;
+        var slots = LoadSlots(load, true, out autoSave);
 
         var credits = Obj("Credits", gui);
         Add<ScrollText>(Label("CreditsTextTitles", credits, "Credits"));
@@ -156,6 +145,29 @@ public static partial class Scenes
             m.SaveSlots = slots;
             m.CursorTexture = new Texture2D { name = "cursor" };
         });
+    }
+
+    /// <summary>The five load slots "LevelBut1".."LevelBut5" and the autosave button, under a load panel.</summary>
+    private static List<GameObject> LoadSlots(GameObject load, bool withDelete, out GameObject autoSave)
+    {
+        var slots = Enumerable.Range(1, 5).Select(i =>
+        {
+            var slot = Obj("LevelBut" + i, load);
+            Add<LoadButtonClick>(slot);
+            foreach (var name in new[] { "CustomName", "ShapeLabel", "SpeciesLabel", "SizeLabel" }) Label(name, slot, "");
+            if (withDelete)
+            {
+                var delete = Obj("DeleteButton", slot);
+                Add<DeleteSaveButton>(delete);
+                Add<UISprite>(Obj("Background", delete), b => b.spriteName = "button_disabled");
+            }
+            return slot;
+        }).ToList();
+        autoSave = Inactive(Obj("AutoSaveButton", load));
+        Add<LoadButtonClick>(autoSave);
+        Label("SizeLabel", autoSave, "");
+        Label("ShapeLabel", autoSave, "");
+        return slots;
     }
 
     private static void Popup(GameObject parent, string name, params string[] items)

@@ -372,6 +372,9 @@ public class BattleTests
         Assert.True(camera.position.x > 18 && camera.position.x <= 20);
         Assert.Equal(camera.position, starfield.transform.position);
         Assert.Equal(100, starfield.particleSystem.particleCount);
+        var music = Game.Get<AudioSource>("Music");
+        Assert.True(music.isPlaying);
+        Assert.Equal("battle_1", music.clip.name);
         Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
         Game.Run("key Print down", "frames 1", "key Print up");
         Assert.NotEmpty(System.IO.Directory.GetFiles(Game.DataPath, "*.png"));
