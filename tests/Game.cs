@@ -21,6 +21,7 @@ public static class Game
             if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
         }
         UICamera.currentTouchID = -1;
+        if (DataPath != null && Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
         DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataPath);
         Environment.SetEnvironmentVariable(Application.DataPathVariable, DataPath);
