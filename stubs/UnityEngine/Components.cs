@@ -107,18 +107,7 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
-    public class LineRenderer : Renderer
-    {
-        public readonly List<Vector3> Positions = new List<Vector3>();
-        public void SetVertexCount(int count)
-        {
-            while (Positions.Count < count) Positions.Add(Vector3.zero);
-            while (Positions.Count > count) Positions.RemoveAt(Positions.Count - 1);
-        }
-        public void SetPosition(int index, Vector3 position) { if (index >= Positions.Count) SetVertexCount(index + 1); Positions[index] = position; }
-        public void SetWidth(float start, float end) { }
-        public void SetColors(Color start, Color end) { }
-    }
+    public class LineRenderer : Renderer { }
 
     public class TextMesh : Component
     {
@@ -151,15 +140,6 @@ namespace UnityEngine
         private Particle[] _particles = new Particle[0];
         public int particleCount { get { return _particles.Length; } }
         public void SetParticles(Particle[] particles, int size) { _particles = particles.Take(size).ToArray(); }
-        public int GetParticles(Particle[] particles)
-        {
-            int n = Math.Min(particles.Length, _particles.Length);
-            Array.Copy(_particles, particles, n);
-            return n;
-        }
-        public bool isPlaying;
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     public class Camera : Behaviour

@@ -8,7 +8,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public sealed class GameObject : Object
     {
@@ -87,9 +86,7 @@ namespace UnityEngine
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
         public static GameObject Find(string name) { return Engine.Find(name); }
@@ -97,7 +94,6 @@ namespace UnityEngine
         {
             return Engine.Objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
     }
 
     public class Component : Object
@@ -120,9 +116,7 @@ namespace UnityEngine
 
         public Renderer renderer { get { return _gameObject.renderer; } }
         public Collider collider { get { return _gameObject.collider; } }
-        public Rigidbody rigidbody { get { return _gameObject.rigidbody; } }
         public AudioSource audio { get { return _gameObject.audio; } }
-        public Camera camera { get { return _gameObject.camera; } }
         public ParticleSystem particleSystem { get { return _gameObject.particleSystem; } }
     }
 
@@ -138,7 +132,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine((IEnumerator)Engine.Call(this, methodName, null)); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
         public static void print(object message) { Debug.Log(message); }
     }
 

@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         internal Vector3 _lastPosition = new Vector3(float.NaN, 0, 0);
         protected virtual Bounds LocalBounds { get { return new Bounds(Vector3.zero, Vector3.one); } }
         public Bounds bounds { get { return WorldBox.Of(transform, LocalBounds); } }
@@ -27,20 +26,6 @@ namespace UnityEngine
         public Vector3 center = Vector3.zero;
         public float radius = 0.5f;
         protected override Bounds LocalBounds { get { return new Bounds(center, Vector3.one * radius * 2); } }
-    }
-
-    public class MeshCollider : Collider
-    {
-        protected override Bounds LocalBounds
-        {
-            get { var f = GetComponent<MeshFilter>(); return f != null ? f.sharedMesh.bounds : base.LocalBounds; }
-        }
-    }
-
-    public class Rigidbody : Component
-    {
-        public Vector3 velocity;
-        public bool isKinematic, useGravity;
     }
 
     public struct RaycastHit
@@ -111,9 +96,11 @@ namespace UnityEngine
             if (ignore) _ignored.Add(Pair(a, b)); else _ignored.Remove(Pair(a, b));
         }
 
+        private static int LayerKey(int a, int b) { return System.Math.Min(a, b) * 32 + System.Math.Max(a, b); }
+
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
-            int key = System.Math.Min(layer1, layer2) * 32 + System.Math.Max(layer1, layer2);
+            int key = LayerKey(layer1, layer2);
             if (ignore) _ignoredLayers.Add(key); else _ignoredLayers.Remove(key);
         }
 
@@ -123,7 +110,7 @@ namespace UnityEngine
             // A collider whose scripts have not started yet (made this frame) waits for the next
             // frame, as Unity runs Start before an object's first physics step.
             // Layers that collide with no layer are left out at once (a grid of tiles, say).
-            var lonely = Enumerable.Range(0, 32).Where(l => Enumerable.Range(0, 32).All(o => _ignoredLayers.Contains(System.Math.Min(l, o) * 32 + System.Math.Max(l, o)))).ToList();
+            var lonely = Enumerable.Range(0, 32).Where(l => Enumerable.Range(0, 32).All(o => _ignoredLayers.Contains(LayerKey(l, o)))).ToList();
             var all = Live().Where(c => !lonely.Contains(c.gameObject.layer) && c.GetComponents<MonoBehaviour>().All(b => b._started || !b.enabled)).ToList();
             var bounds = new Dictionary<Collider, Bounds>();
             System.Func<Collider, Bounds> boundsOf = c =>
@@ -141,9 +128,8 @@ namespace UnityEngine
                 foreach (var b in all)
                 {
                     if (a == b || a.gameObject == b.gameObject || !boundsOf(a).Intersects(boundsOf(b))) continue;
-                    int l1 = a.gameObject.layer, l2 = b.gameObject.layer;
                     var pair = Pair(a, b);
-                    if (_ignored.Contains(pair) || _ignoredLayers.Contains(System.Math.Min(l1, l2) * 32 + System.Math.Max(l1, l2))) continue;
+                    if (_ignored.Contains(pair) || _ignoredLayers.Contains(LayerKey(a.gameObject.layer, b.gameObject.layer))) continue;
                     now.Add(pair);
                 }
             foreach (var c in moved) c._lastPosition = c.transform.position;

@@ -12,8 +12,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine(message); }
-        public static void LogError(object message) { Console.WriteLine(message); }
         public static void LogException(Exception e)
         {
             Engine.Errors.Add(e);
@@ -27,7 +25,6 @@ namespace UnityEngine
     {
         public static float deltaTime = 0.1f;
         public static float time;
-        public static float timeScale = 1;
         public static int frameCount;
     }
 
