@@ -348,7 +348,7 @@ namespace UnityEngine
         private static void Each(List<MonoBehaviour> behaviours, string method, Func<MonoBehaviour, bool> when)
         {
             foreach (var b in behaviours)
-                if (!b._destroyed && b.isActiveAndEnabled && when(b) && Method(b.GetType(), method) != null) Safe(b, method, null);
+                if (!b._destroyed && b.isActiveAndEnabled && when(b)) Safe(b, method, null);
         }
 
         /// <summary>One frame: Start, Update, coroutines, LateUpdate, physics contacts, destroys, then a pending level load.</summary>

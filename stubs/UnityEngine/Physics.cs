@@ -120,8 +120,9 @@ namespace UnityEngine
                 return found;
             };
             // A collider seen for the first time has not moved yet: it is only placed.
-            foreach (var c in all.Where(c => float.IsNaN(c._lastPosition.x))) c._lastPosition = c.transform.position;
-            var moved = all.Where(c => c.transform.position != c._lastPosition).ToList();
+            var positions = all.ToDictionary(c => c, c => c.transform.position);
+            foreach (var c in all.Where(c => float.IsNaN(c._lastPosition.x))) c._lastPosition = positions[c];
+            var moved = all.Where(c => positions[c] != c._lastPosition).ToList();
             var movedSet = new HashSet<Collider>(moved);
             var now = new HashSet<KeyValuePair<Collider, Collider>>();
             foreach (var a in moved)
@@ -132,7 +133,7 @@ namespace UnityEngine
                     if (_ignored.Contains(pair) || _ignoredLayers.Contains(LayerKey(a.gameObject.layer, b.gameObject.layer))) continue;
                     now.Add(pair);
                 }
-            foreach (var c in moved) c._lastPosition = c.transform.position;
+            foreach (var c in moved) c._lastPosition = positions[c];
             foreach (var pair in now.Where(p => !_touching.Contains(p)).ToList())
             {
                 var point = (boundsOf(pair.Key).center + boundsOf(pair.Value).center) * 0.5f;
