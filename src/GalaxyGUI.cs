@@ -283,8 +283,9 @@ public class GalaxyGUI : MonoBehaviour {
     }
 
     /// <summary>
-    /// "indexer" is set to 1 on first use and is not incremented here, so the suffix is its stored
-    /// value. Example: a new slot named "Alpha" whose folder already exists is saved as "Alpha1".
+    /// "indexer" is set to 1 on first use and advanced each time its value is used as a suffix.
+    /// Example: a new slot named "Alpha" whose folder already exists is saved as "Alpha1", and the
+    /// next such clash as "Alpha2".
     /// </summary>
     public void SaveToSlot()
     {
@@ -308,6 +309,7 @@ public class GalaxyGUI : MonoBehaviour {
         {
             _NewPath = Application.persistentDataPath + "/saves/" + keyName + saver + "/GalaxySave.dat";
             keyName = keyName + saver;
+            PlayerPrefs.SetInt("indexer", saver + 1);
         }
         else
         {

@@ -527,12 +527,7 @@ public class GalaxyGenerator : MonoBehaviour
 		// Random.Range on ints excludes the max, so the variant is 1-5.
 		int neutronRandom = Random.Range(1, 6);
 
-		// Only the last enum type's size ranges decide the result; the passed starType is not used
-		// here.
-		foreach (StarTypes star in Enum.GetValues(typeof(StarTypes)))
-		{
-			starSize = this.GetStarSize(starSizeRoll, star);
-		}
+		starSize = this.GetStarSize(starSizeRoll, starType);
 
 		if (starType == StarTypes.NeutronStar)
 		{
@@ -567,11 +562,7 @@ public class GalaxyGenerator : MonoBehaviour
 		GameObject starGameObject = null;
 		StarSizes starSize = StarSizes.Small;
 		
-		// As in SpawnSpecialStar, the last enum type's ranges decide the size.
-		foreach (StarTypes star in Enum.GetValues(typeof(StarTypes)))
-		{
-			starSize = this.GetStarSize(starSizeRoll, star);
-		}
+		starSize = this.GetStarSize(starSizeRoll, starType);
 		
 		// A size outside the three values leaves starGameObject null, and the parent assignment
 		// then throws.
@@ -703,16 +694,12 @@ public class GalaxyGenerator : MonoBehaviour
             // The 20-unit gap to existing nebulae limits how many can cluster.
             if (galaxy[i].GetComponent<Star>().GetType() == "NeutronStar" && CanSpawnNebulae(galaxy[i].transform.position, 20f))
             {
-                // The int max is excluded here, so the last colour and size are never chosen in
-                // this pass.
-                int nebulaeRandom = Random.Range(0, nebulaeColor.Length - 1);
-                int nebulaeSizeRandom = Random.Range(0, nebulaeSize.Length - 1);
+                int nebulaeRandom = Random.Range(0, nebulaeColor.Length);
+                int nebulaeSizeRandom = Random.Range(0, nebulaeSize.Length);
                 Vector3 pos = galaxy[i].transform.position;
                 Vector2 posModifier = Random.insideUnitCircle * searchRadius;
 
-                // The offset goes into x and y, so it moves the nebula off the y = 0 plane, not
-                // along z.
-                pos = pos + new Vector3(posModifier.x, posModifier.y);
+                pos = pos + new Vector3(posModifier.x, 0, posModifier.y);
 
                 var nebula = InstantiateObject("Nebula_" + nebulaeColor[nebulaeRandom] + "_" + nebulaeSize[nebulaeSizeRandom], pos, nebulaeColor[nebulaeRandom]);
                 nebula.transform.parent = parent.transform;
@@ -731,12 +718,11 @@ public class GalaxyGenerator : MonoBehaviour
                 float R = Random.Range(0, this.galaxyRadius);
                 float rotationDegree = Random.Range(0, 360);
 
-                // The max is excluded, so the last star in the list is never chosen; an empty
-                // galaxy would throw here.
-                Vector3 pos = galaxy[Random.Range(0, galaxy.Count-1)].transform.position;
+                // An empty galaxy would throw here.
+                Vector3 pos = galaxy[Random.Range(0, galaxy.Count)].transform.position;
                 Vector2 posModifier = Random.insideUnitCircle * searchRadius;
 
-                pos = pos + new Vector3(posModifier.x, posModifier.y);
+                pos = pos + new Vector3(posModifier.x, 0, posModifier.y);
 
                 if (CanSpawnNebulae(pos, 20f))
                 {

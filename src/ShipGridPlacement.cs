@@ -219,7 +219,7 @@ public class ShipGridPlacement : MonoBehaviour {
             if (Vector3.Angle(targetDir, gameObject.transform.forward) < 0.3f)
             {
                 StartMoving = true;
-                MoveTo = GridSpawner.DestinationGrid.Center;
+                MoveTo = DestinationGrid.Center;
                 _rotate = false;
             }
         }
@@ -258,8 +258,7 @@ public class ShipGridPlacement : MonoBehaviour {
 
     /// <summary>
     /// Uses the same 0.3 degree test as Update: the ship flies straight if it already faces the
-    /// tile, otherwise it turns first. MoveTo is read from GridSpawner.DestinationGrid, not from
-    /// the destination argument.
+    /// tile, otherwise it turns first.
     /// </summary>
     public void MoveTheShip(GridTile destination)
     {
@@ -276,7 +275,7 @@ public class ShipGridPlacement : MonoBehaviour {
         if (_facingTarget)
         {
             StartMoving = true;
-            MoveTo = GridSpawner.DestinationGrid.Center;
+            MoveTo = DestinationGrid.Center;
         }
         else
         {

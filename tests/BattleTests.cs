@@ -184,6 +184,19 @@ public class BattleTests
     }
 
     [Fact]
+    public void AShipWhoseLastTurnIsLeftToItselfArrivesOnItsTile()
+    {
+        Battle();
+        Time.deltaTime = 0.017f;
+        var ship = ShipAt(5, 20);
+        ClickOn(ship.transform.position);
+        ClickOn(GridSpawner.Instance.GridTiles[870].Center);
+        Game.Run("frames 200");
+        Assert.Same(GridSpawner.Instance.GridTiles[870], ship.GetComponent<ShipGridPlacement>().OnTile);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void ASelectedShipFacingAnEnemyFiresItsBeamWhenTheEnemyIsPressed()
     {
         Battle();

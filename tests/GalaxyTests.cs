@@ -75,6 +75,9 @@ public class GalaxyTests
         if (shape == Shape.Circle)
             Assert.All(placed, p => Assert.Equal(settings["size"].AsFloat, p.magnitude, 2));
         if (shape <= Shape.Spiral) Assert.NotNull(GameObject.Find("Large_" + shape + "(Clone)"));
+        var nebulae = Game.Find("GalaxyViewContainer/Stars").transform.Cast<Transform>().Where(t => t.tag == "Nebulae").ToList();
+        Assert.NotEmpty(nebulae);
+        Assert.All(nebulae, t => Assert.Equal(0, t.position.y));
     }
 
     private static int Count(IEnumerable<Star> stars, params string[] types)
@@ -257,8 +260,8 @@ public class GalaxyTests
         Assert.Equal(1f, Game.Get<UIPanel>("GalaxyGUI/DropDownMenu").alpha);
         Game.Run("send GalaxyGUI ExpandMenuBox", "frames 10");
         Assert.False(Game.Find("GalaxyGUI/DropDownMenu").activeSelf);
-        Game.Run("send GalaxyGUI OpenSaveMenu", "set GalaxyGUI/SavePanel/SaveBut3/Input/Label UILabel text Empire",
-            "send GalaxyGUI FormEntry Empire", "send GalaxyGUI SaveToSlot");
+        SaveAsEmpire(3);
+        SaveAsEmpire(4);
         Assert.True(File.Exists(Game.DataPath + "/saves/Empire/GalaxySave.dat"));
         Assert.Equal("Empire;None;Small;Cluster;" + Game.DataPath + "/saves/Empire/GalaxySave.dat", PlayerPrefs.GetString("SaveBut3"));
         Game.Run("send GalaxyGUI ToggleLoad");
@@ -273,7 +276,18 @@ public class GalaxyTests
         Assert.True(Game.Find("GUI/NewGameWindow").activeSelf);
         Game.Run("send GUI ContinueGame", "frames 2");
         Assert.Equal(map, Map());
+        Game.Run("send GalaxyGUI StartNewGame", "frames 1", "send GUI NewGameStart", "frames 2");
+        Assert.NotEqual(map, Map());
+        SaveAsEmpire(5);
+        Game.Run("send GUIManager GoBackToMM", "frames 1", "send GUI ToggleLoadingScreen", "send GUI/LoadScreen/LevelBut4 OnClick", "frames 2");
+        Assert.Equal(map, Map());
         Assert.Empty(Engine.Errors);
+    }
+
+    private static void SaveAsEmpire(int slot)
+    {
+        Game.Run("send GalaxyGUI OpenSaveMenu", "set GalaxyGUI/SavePanel/SaveBut" + slot + "/Input/Label UILabel text Empire",
+            "send GalaxyGUI FormEntry Empire", "send GalaxyGUI SaveToSlot");
     }
 
     [Fact]

@@ -42,6 +42,7 @@ namespace UnityEngine
             Errors.Clear();
             QuitRequested = false;
             Time.time = 0;
+            Time.deltaTime = 0.1f;
             Time.frameCount = 0;
             Application.loadedLevelName = null;
             Screen.Reset();
