@@ -523,11 +523,9 @@ public class GalaxyGenerator : MonoBehaviour
 	{
 		GameObject starGameObject = null;
 
-		StarSizes starSize = StarSizes.Small;
+		StarSizes starSize = this.GetStarSize(starSizeRoll, starType);
 		// Random.Range on ints excludes the max, so the variant is 1-5.
 		int neutronRandom = Random.Range(1, 6);
-
-		starSize = this.GetStarSize(starSizeRoll, starType);
 
 		if (starType == StarTypes.NeutronStar)
 		{
@@ -560,9 +558,7 @@ public class GalaxyGenerator : MonoBehaviour
 	private void SpawnNonSpecialStar(Vector3 pos, JSONNode starName, float starSizeRoll, StarTypes starType)
 	{
 		GameObject starGameObject = null;
-		StarSizes starSize = StarSizes.Small;
-		
-		starSize = this.GetStarSize(starSizeRoll, starType);
+		StarSizes starSize = this.GetStarSize(starSizeRoll, starType);
 		
 		// A size outside the three values leaves starGameObject null, and the parent assignment
 		// then throws.
