@@ -61,7 +61,7 @@ public class GalaxyTests
     [InlineData(Shape.Circle)]
     public void EachShapePlacesItsStarsApart(Shape shape)
     {
-        NewGalaxy("SHAPES1", Size.Large, shape);
+        NewGalaxy("SHAPES11", Size.Large, shape);
         var settings = Table("galaxy_ruleset")["Galaxy"]["Large"][shape + " Settings"];
         var placed = Stars().Select(s => s.transform.position).Concat(Game.Find("GalaxyViewContainer/Specials").transform.Cast<Transform>().Select(t => t.position)).ToList();
         var stars = Table("galaxy_ruleset")["Galaxy"]["Large"]["Stars"].AsInt;
@@ -78,6 +78,8 @@ public class GalaxyTests
         var nebulae = Game.Find("GalaxyViewContainer/Stars").transform.Cast<Transform>().Where(t => t.tag == "Nebulae").ToList();
         Assert.NotEmpty(nebulae);
         Assert.All(nebulae, t => Assert.Equal(0, t.position.y));
+        var neutron = Stars().First(s => s.GetType().StartsWith("NeutronStar")).transform.position;
+        Assert.Contains(nebulae, t => new Vector2(t.position.x - neutron.x, t.position.z - neutron.z).magnitude <= 3);
     }
 
     private static int Count(IEnumerable<Star> stars, params string[] types)
