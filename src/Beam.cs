@@ -305,7 +305,7 @@ public class Beam : MonoBehaviour {
       		GameObject partical = (GameObject)Instantiate(explosion);
       		partical.transform.position = this.transform.position;
 			if (explosionSound != null)
-      			audio.PlayOneShot(explosionSound);
+      			AudioSource.PlayClipAtPoint(explosionSound, transform.position);
       		// destory projectile
       		Destroy(gameObject);
       		}

@@ -100,10 +100,10 @@ public class CameraMovement : MonoBehaviour {
 		else if (_moveDistance.y + transform.position.y < MAX_ZOOM_DISTANCE &&  Input.GetAxis("Mouse ScrollWheel") < 0)
 		{
 			transform.Translate(_moveDistance);
-			_cameraLimits.XBottomLimit += 0.3f * _moveDistance.z;
-			_cameraLimits.XTopLimit -= 0.3f * _moveDistance.z;
-			_cameraLimits.ZBottomLimit += 0.3f * _moveDistance.z;
-			_cameraLimits.ZTopLimit -= 0.3f * _moveDistance.z;
+			_cameraLimits.XBottomLimit -= 0.3f * _moveDistance.z;
+			_cameraLimits.XTopLimit += 0.3f * _moveDistance.z;
+			_cameraLimits.ZBottomLimit -= 0.3f * _moveDistance.z;
+			_cameraLimits.ZTopLimit += 0.3f * _moveDistance.z;
 		}
 	}
 	

@@ -91,15 +91,17 @@ public class Missile : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// When target is null, LookAt receives a null transform.
-		transform.LookAt(gameObject.GetComponent<ProjectileMove>().target);
+		if(!NR){
+			transform.LookAt(gameObject.GetComponent<ProjectileMove>().target);
+		}
 	}
 	
 	/// <summary>
-	/// This works out to ecm - 99. With the check in OnCollisionEnter requiring hit &gt;= 21,
-	/// damage applies only when the effective ecm is at least 120.
+	/// With the check in OnCollisionEnter requiring hit &gt;= 21, damage applies only when the
+	/// effective ecm is at most 79.
 	/// </summary>
 	void CalcHit(){
-		hit = 1 - (100-ecm);
+		hit = 100 - ecm;
 	}
 	
 	float getHit(){
@@ -108,7 +110,7 @@ public class Missile : MonoBehaviour {
 	
 	void setECM(float targetECM){
 		ecm = targetECM;
-		// ECCM halves the target's ecm before the hit is calculated. For example, 240 becomes 120,
+		// ECCM halves the target's ecm before the hit is calculated. For example, 150 becomes 75,
 		// which still just passes the check.
 		if(ECCM){
 			ecm = ecm / 2;
@@ -128,7 +130,7 @@ public class Missile : MonoBehaviour {
 				ex = (GameObject)Instantiate(explosion);
 				ex.transform.position = transform.position;
 				if(explosionSound!=null){
-					audio.PlayOneShot(explosionSound);
+					AudioSource.PlayClipAtPoint(explosionSound, transform.position);
 				}
 				
 			}
@@ -139,7 +141,7 @@ public class Missile : MonoBehaviour {
 				ex = (GameObject)Instantiate(explosion);
 				ex.transform.position = transform.position;
 				if(explosionSound!=null){
-					audio.PlayOneShot(explosionSound);
+					AudioSource.PlayClipAtPoint(explosionSound, transform.position);
 				}
 				
 			}
@@ -150,7 +152,7 @@ public class Missile : MonoBehaviour {
 				ex = (GameObject)Instantiate(explosion);
 				ex.transform.position = transform.position;
 				if(explosionSound!=null){
-					audio.PlayOneShot(explosionSound);
+					AudioSource.PlayClipAtPoint(explosionSound, transform.position);
 				}
 				
 			}
@@ -162,7 +164,7 @@ public class Missile : MonoBehaviour {
 				ex = (GameObject)Instantiate(explosion);
 				ex.transform.position = transform.position;
 				if(explosionSound!=null){
-					audio.PlayOneShot(explosionSound);
+					AudioSource.PlayClipAtPoint(explosionSound, transform.position);
 				}
 				
 			}

@@ -67,9 +67,6 @@ public class ShieldFacing : MonoBehaviour {
 			collisionCoordiantes.x = collision.gameObject.transform.position.x;
 			collisionCoordiantes.y = collision.gameObject.transform.position.y;
 			collisionCoordiantes.z = collision.gameObject.transform.position.z;
-			// Computed before damage is applied, so the ripple reflects the strength the facing
-			// had before this hit.
-			calculateRadialFactor();
 			shieldAnimation = true;
 
 			if (collision.gameObject.tag == "Missile") {
@@ -88,6 +85,8 @@ public class ShieldFacing : MonoBehaviour {
 			if (shieldFacingStrenght < 0f) {
 				shieldFacingStrenght = 0f;
 			}
+			// Computed after damage is applied, so the ripple reflects the strength left.
+			calculateRadialFactor();
 		}
 	}
 

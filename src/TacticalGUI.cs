@@ -132,6 +132,10 @@ public class TacticalGUI : MonoBehaviour {
             _lastGrid = curGridTile;
             RaycastResult(curGridTile);
             
+        } else if (_lastGrid != null) {
+            // Leaving the grid counts as leaving the last tile.
+            RaycastOut();
+            _lastGrid = null;
         }
 	}
 
@@ -165,7 +169,7 @@ public class TacticalGUI : MonoBehaviour {
 
                 // Only a free tile marked valid by the last reachability pass can be a
                 // destination.
-                if (!tile.IsObstructed && this != GridSpawner.SelectedGrid && tile.IsValidGrid && GlobalControler.Instance.PlayerMove) {
+                if (!tile.IsObstructed && tile != GridSpawner.SelectedGrid && tile.IsValidGrid && GlobalControler.Instance.PlayerMove) {
                     HandleGridShipNoPress();
                     GridSpawner.DestinationGrid = tile;
                     // Speed is spent up front by the cost stored on the tile, which includes the

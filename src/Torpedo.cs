@@ -92,8 +92,7 @@ public class Torpedo : MonoBehaviour {
 		}
 		
 		// The target's Attributes must exist at Start. The launcher assigns the target in the same
-		// frame the torpedo is instantiated, before Start runs. Unlike Missile, ECCM does not
-		// halve ecm here.
+		// frame the torpedo is instantiated, before Start runs. As in Missile, ECCM halves ecm.
 		setECM(gameObject.GetComponent<ProjectileMove>().target.GetComponent<Attributes>().ecm);	
 		gameObject.GetComponent<ProjectileMove>().speed = baseSpeed;	
 		// This turns off collisions between all layer-8 objects globally, the same as in Missile.
@@ -102,13 +101,14 @@ public class Torpedo : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		transform.LookAt(gameObject.GetComponent<ProjectileMove>().target);
+		if(!NR){
+			transform.LookAt(gameObject.GetComponent<ProjectileMove>().target);
+		}
 	}
 	
 	void CalcHit(){
-		// This works out to ecm - 99. For example, an ecm of 120 gives 21, the lowest value that
-		// deals damage.
-		hit = 1 - (100-ecm);
+		// For example, an ecm of 79 gives 21, the lowest value that deals damage.
+		hit = 100 - ecm;
 	}
 	
 	float getHit(){
@@ -117,6 +117,9 @@ public class Torpedo : MonoBehaviour {
 	
 	void setECM(float targetECM){
 		ecm = targetECM;
+		if(ECCM){
+			ecm = ecm / 2;
+		}
 	}
 	
 	public void setOriginShip(GameObject ship){
@@ -130,7 +133,7 @@ public class Torpedo : MonoBehaviour {
 				ex = (GameObject)Instantiate(explosion);
 				ex.transform.position = transform.position;
 				if(explosionSound!=null){
-					audio.PlayOneShot(explosionSound);
+					AudioSource.PlayClipAtPoint(explosionSound, transform.position);
 				}
 				
 			}
@@ -144,7 +147,7 @@ public class Torpedo : MonoBehaviour {
 				ex = (GameObject)Instantiate(explosion);
 				ex.transform.position = transform.position;
 				if(explosionSound!=null){
-					audio.PlayOneShot(explosionSound);
+					AudioSource.PlayClipAtPoint(explosionSound, transform.position);
 				}
 				
 			}
@@ -156,7 +159,7 @@ public class Torpedo : MonoBehaviour {
 				ex = (GameObject)Instantiate(explosion);
 				ex.transform.position = transform.position;
 				if(explosionSound!=null){
-					audio.PlayOneShot(explosionSound);
+					AudioSource.PlayClipAtPoint(explosionSound, transform.position);
 				}
 				
 			}

@@ -76,7 +76,7 @@ public class BattleTests
         Assert.Equal(15, sa.ShieldFacingStrength);
         Assert.Equal(5, sa.ArmorFacingStrength);
         Assert.Equal(new[] { 2, 4, 6, 4 }, new[] { sa.FullComputerHP, sa.FullDriveHP, sa.FullFuelCellTypeHP, sa.FullShieldHP });
-        Assert.Equal(8, sa.FullShipSpeed);
+        Assert.Equal(7.9, sa.FullShipSpeed, 3);
         Assert.Equal(9, sa.SelfDestructDamage);
         Assert.Equal(ExperienceEnum.Recruit, sa.ExperienceLevel);
         var beam = Assert.Single(sa.BeamWeaponsList);
@@ -159,9 +159,12 @@ public class BattleTests
         Input.mousePosition = Camera.main.WorldToScreenPoint(ShipAt(5, 60).transform.position);
         Game.Run("frames 1");
         Assert.True(GameObject.Find("RightFrame").activeSelf);
+        Input.mousePosition = Camera.main.WorldToScreenPoint(Tile(0, 60).Center + Vector3.left * 5);
+        Game.Run("frames 1");
+        Assert.False(GameObject.Find("TacticalGUI").transform.GetChild(1).gameObject.activeSelf);
 
         ClickOn(Tile(5, 24).Center);
-        Assert.Equal(8 - Mathf.Sqrt(20) - 2, sa.ActualShipSpeed, 3);
+        Assert.Equal(7.9 - Mathf.Sqrt(20) - 2, sa.ActualShipSpeed, 3);
         Assert.Equal(ShipDirection.NorthEast, ship.GetComponent<ShipGridPlacement>().ShipDir);
         Assert.Empty(GridSpawner.Instance.ValidTiles);
         Game.Run("frames 3");
@@ -175,7 +178,9 @@ public class BattleTests
         Assert.Equal(0.5f, ship.GetComponentInChildren<SGT_Thruster>().ThrusterThrottle, 1);
 
         ClickOn(ship.transform.position);
-        Assert.Same(Tile(5, 24), GridSpawner.SelectedGrid);
+        Assert.Null(GridSpawner.SelectedGrid);
+        ClickOn(ShipAt(5, 20).transform.position);
+        Assert.Same(Tile(5, 20), GridSpawner.SelectedGrid);
         Game.Run("mouse 1 down", "frames 1", "mouse 1 up");
         Assert.Null(GridSpawner.SelectedGrid);
         Assert.False(Tile(5, 25).IsValidGrid);
@@ -234,7 +239,7 @@ public class BattleTests
         var after = GlobalControler.Instance.AllShipsOnGrid.Where(s => s.tag == "Enemy").ToList();
         Assert.True(after.Zip(before, (s, p) => s.transform.position.z > p.z).Count(x => x) > 20);
         Assert.All(after, s => Assert.True(s.GetComponent<ShipAttributes>().ActualShipSpeed < 2));
-        Assert.Equal(8, player.ActualShipSpeed);
+        Assert.Equal(7.9, player.ActualShipSpeed, 3);
         Assert.Empty(Engine.Errors);
     }
 
@@ -362,7 +367,7 @@ public class BattleTests
         Assert.False(armour.GetComponent<Collider>().enabled);
 
         var station = GameObject.Find("HS_Model(Clone)").GetComponent<Attributes>();
-        station.ecm = 150;
+        station.ecm = 60;
         var hit = Object.Instantiate((GameObject)Resources.Load("Missile"));
         hit.GetComponent<Missile>().damage = 30;
         hit.transform.position = station.transform.position + Vector3.up * 3;
@@ -383,6 +388,8 @@ public class BattleTests
         Input.mousePosition = new Vector3(Screen.width - 1, Screen.height / 2, 0);
         Game.Run("frames 10");
         Assert.True(camera.position.x > 18 && camera.position.x <= 20);
+        Game.Run("scroll -0.1", "frames 10");
+        Assert.True(camera.position.x < 16);
         Assert.Equal(camera.position, starfield.transform.position);
         Assert.Equal(100, starfield.particleSystem.particleCount);
         var music = Game.Get<AudioSource>("Music");

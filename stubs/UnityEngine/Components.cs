@@ -30,6 +30,16 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; time = 0; }
         public AudioClip LastOneShot;
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { LastOneShot = clip; }
+        /// <summary>Plays the clip on a new object at the position, destroyed when the clip ends.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            var go = new GameObject("One shot audio");
+            go.transform.position = position;
+            var source = go.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+            Destroy(go, clip.length);
+        }
     }
 
     public class Shader : Object

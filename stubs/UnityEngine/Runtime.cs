@@ -203,6 +203,9 @@ namespace UnityEngine
 
         public static Object Load(string path)
         {
+            // As in Unity, a behaviour's constructor may not load resources.
+            if (new System.Diagnostics.StackTrace().GetFrames().Any(f => f.GetMethod().IsConstructor && typeof(MonoBehaviour).IsAssignableFrom(f.GetMethod().DeclaringType)))
+                throw new InvalidOperationException("Load is not allowed to be called from a MonoBehaviour constructor");
             Object asset;
             if (_assets.TryGetValue(path, out asset)) return asset;
             Func<Object> recipe;

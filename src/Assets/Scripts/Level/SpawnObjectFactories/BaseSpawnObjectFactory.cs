@@ -6,7 +6,7 @@ namespace Assets.Scripts.Level.SpawnObjectFactories
     /// <summary>
     /// Base ships space object factory
     /// </summary>
-    public abstract class BaseSpawnObjectFactory : MonoBehaviour
+    public abstract class BaseSpawnObjectFactory
     {
 
         protected Vector3 _realWoldPos;
@@ -20,7 +20,6 @@ namespace Assets.Scripts.Level.SpawnObjectFactories
         {
             var posXy = new Vector2(so.X, so.Y);
             _realWoldPos = gm.CalcWorldCoord(posXy);
-            _gameObject = new GameObject();
             _gameObject = (GameObject)Resources.Load(so.Prefab);
         }
     }

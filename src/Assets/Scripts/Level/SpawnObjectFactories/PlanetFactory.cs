@@ -10,7 +10,7 @@ namespace Assets.Scripts.Level.SpawnObjectFactories
             base.SpawnObjectInTheGrid(gm, so);
             // Spawns at the computed position with the prefab's own rotation; this throws if the
             // prefab failed to load.
-            Instantiate(_gameObject, _realWoldPos, _gameObject.transform.rotation);
+            UnityEngine.Object.Instantiate(_gameObject, _realWoldPos, _gameObject.transform.rotation);
         }
     }
 }

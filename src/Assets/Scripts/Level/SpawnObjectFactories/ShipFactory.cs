@@ -48,10 +48,9 @@ namespace Assets.Scripts.Level.SpawnObjectFactories {
             var shipGridPlacement = g.AddComponent<ShipGridPlacement>();
             shipGridPlacement.ShipDir = (so as Ship).InitialDirection;
             sa = g.AddComponent<ShipAttributes>();
-            // Must run before component attachment so the attributes are filled when components
-            // are added.
-            SetShipAttributes( ref sa, so as Ship );
+            // Components attach first, so SetShipAttributes works out the speed from the space they use.
             _socFactory.AttachComponentAttributes( sa, so.SpawnObjectComponents );
+            SetShipAttributes( ref sa, so as Ship );
         }
 
         private void SetShipAttributes( ref ShipAttributes sa, Ship ship ) {

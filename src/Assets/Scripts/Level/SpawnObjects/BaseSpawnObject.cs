@@ -6,7 +6,7 @@ namespace Assets.Scripts.Level.SpawnObjects {
     /// <summary>
     /// X and Y are grid cells, and Prefab is a Resources path.
     /// </summary>
-    public class BaseSpawnObject : MonoBehaviour {
+    public class BaseSpawnObject {
 
         public BaseSpawnObject( int x, int y, string prefab, SideEnum side ) {
             X = x;

@@ -24,8 +24,9 @@ namespace Assets.Scripts.Level.SpawnObjectFactories.AttributeFactories
         }
 
         /// <summary>
-        /// Only BeamWeapon components get attributes, and any other kind in the array is ignored.
-        /// The list is created lazily, so a ship with no beams keeps a null list.
+        /// Only BeamWeapon components get attributes, attached to the ship and counted in its used
+        /// space; any other kind in the array is ignored. The list is created lazily, so a ship
+        /// with no beams keeps a null list.
         /// </summary>
         public void AttachComponentAttributes(ShipAttributes shipAttributes, params ISpawnObjectComponent[] socArray)
         {
@@ -37,8 +38,9 @@ namespace Assets.Scripts.Level.SpawnObjectFactories.AttributeFactories
                     {
                         shipAttributes.BeamWeaponsList = new List<BeamWeaponAttributes>();
                     }
-                    var bwa = new BeamWeaponAttributes();
+                    var bwa = shipAttributes.gameObject.AddComponent<BeamWeaponAttributes>();
                     CalculateBeamWeaponAttributes(ref bwa, (soc as BeamWeapon).BeamType);
+                    shipAttributes.UsedSpace += bwa.Size;
 
                     //add the weapon to the list on the ship
                     shipAttributes.BeamWeaponsList.Add(bwa);
