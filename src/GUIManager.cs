@@ -46,25 +46,25 @@ public class GUIManager : MonoBehaviour
         DirectoryInfo autoDIR = new DirectoryInfo(Application.persistentDataPath + "/saves/autosave");
         // GetDirectories throws if the autosave folder does not exist.
         DirectoryInfo[] autoSubDIR = autoDIR.GetDirectories();
-        // The default DateTime is the minimum value, so any subfolder is newer. With no
-        // subfolders, latestSave stays at persistentDataPath.
+        // The default DateTime is the minimum value, so any subfolder that holds an autosave is
+        // newer. Without one, latestSave stays at the autosave folder itself.
         System.DateTime autoCreation = new System.DateTime();
         autoCreation = new System.DateTime();
-        DirectoryInfo latestSave = new DirectoryInfo(Application.persistentDataPath);
+        DirectoryInfo latestSave = autoDIR;
 
         foreach (DirectoryInfo subDir in autoSubDIR)
         {
-            if (subDir.CreationTime > autoCreation)
+            if (subDir.CreationTime > autoCreation && DataPersistance.SaveExists(subDir.FullName + "/AutoGalaxySave.dat"))
             {
                 autoCreation = subDir.CreationTime;
                 latestSave = subDir;
             }
         }
 
-        // The path is appended to the chosen folder. With no subfolders this reads
+        // The file name is appended to the chosen folder. Without a subfolder save this reads
         // persistentDataPath/saves/autosave/AutoGalaxySave.dat, the file the Save calls below
         // write.
-        GlobalSaveWrapper wrapper = DataPersistance.Load(latestSave.FullName + "/saves/autosave/AutoGalaxySave.dat");
+        GlobalSaveWrapper wrapper = DataPersistance.Load(latestSave.FullName + "/AutoGalaxySave.dat");
         if (GameObject.Find("TransitionGO"))
         {
             GameObject.Find("TransitionGO").GetComponent<WrapperHolder>().SaveWrapper = wrapper;

@@ -240,11 +240,11 @@ public class GalaxyGUI : MonoBehaviour {
             DirectoryInfo[] autoSubDIR = autoDIR.GetDirectories();
             System.DateTime autoCreation = new System.DateTime();
             autoCreation = new System.DateTime();
-            DirectoryInfo latestSave = new DirectoryInfo(Application.persistentDataPath);
+            DirectoryInfo latestSave = autoDIR;
 
             foreach (DirectoryInfo subDir in autoSubDIR)
             {
-                if (subDir.CreationTime > autoCreation)
+                if (subDir.CreationTime > autoCreation && DataPersistance.SaveExists(subDir.FullName + "/AutoGalaxySave.dat"))
                 {
                     autoCreation = subDir.CreationTime;
                     latestSave = subDir;
@@ -252,7 +252,7 @@ public class GalaxyGUI : MonoBehaviour {
 
             }
 
-            GlobalSaveWrapper wrapper = DataPersistance.Load(latestSave.FullName + "/saves/autosave/AutoGalaxySave.dat");
+            GlobalSaveWrapper wrapper = DataPersistance.Load(latestSave.FullName + "/AutoGalaxySave.dat");
 
             return wrapper;
         }

@@ -15,9 +15,10 @@ public class LoadButtonClick : MonoBehaviour
         {
 			
         	// The slot string is semicolon-separated as name;species;size;shape;path, so index 4
-        	// is the save path; a missing key yields an empty string and arr[4] throws.
+        	// is the save path; an unused slot's missing key yields an empty string and no load.
         	string tButVal = PlayerPrefs.GetString("SaveBut1");
         	string[] arr = tButVal.Split(';');
+        	if (arr.Length < 5) return;
         	string tpath = arr[4];
             GUIManager.Instance.LoadGalaxy(tpath);
         }
@@ -26,6 +27,7 @@ public class LoadButtonClick : MonoBehaviour
         {
         	string tButVal = PlayerPrefs.GetString("SaveBut2");
         	string[] arr = tButVal.Split(';');
+        	if (arr.Length < 5) return;
         	string tpath = arr[4];
             GUIManager.Instance.LoadGalaxy(tpath);
         }
@@ -34,6 +36,7 @@ public class LoadButtonClick : MonoBehaviour
         {
         	string tButVal = PlayerPrefs.GetString("SaveBut3");
         	string[] arr = tButVal.Split(';');
+        	if (arr.Length < 5) return;
         	string tpath = arr[4];
             GUIManager.Instance.LoadGalaxy(tpath);
         }
@@ -42,6 +45,7 @@ public class LoadButtonClick : MonoBehaviour
         {
         	string tButVal = PlayerPrefs.GetString("SaveBut4");
         	string[] arr = tButVal.Split(';');
+        	if (arr.Length < 5) return;
         	string tpath = arr[4];
             GUIManager.Instance.LoadGalaxy(tpath);
         }
@@ -50,6 +54,7 @@ public class LoadButtonClick : MonoBehaviour
         {
         	string tButVal = PlayerPrefs.GetString("SaveBut5");
         	string[] arr = tButVal.Split(';');
+        	if (arr.Length < 5) return;
         	string tpath = arr[4];
             GUIManager.Instance.LoadGalaxy(tpath);
         }

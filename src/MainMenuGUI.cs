@@ -187,27 +187,26 @@ public class MainMenuGUI : MonoBehaviour
 
             DirectoryInfo[] tSaveChildren = tSavesDir.GetDirectories();
 
-            // Starts at DateTime's minimum, so any real folder is newer and replaces it; despite
-            // the names this keeps the newest folder.
+            // Starts at DateTime's minimum, so any folder that holds an autosave is newer and
+            // replaces it; despite the names this keeps the newest such folder.
             DateTime tOldestSaveDate;
             tOldestSaveDate = new DateTime();
 
-            // Stays the data root when the autosave folder has no subfolders, so the load path is
-            // then built from the root.
-            DirectoryInfo tOldestSave = new DirectoryInfo(Application.persistentDataPath);
+            // Stays the autosave folder itself when no subfolder holds an autosave.
+            DirectoryInfo tOldestSave = tSavesDir;
 
             foreach (DirectoryInfo save in tSaveChildren)
             {
-                if (save.CreationTime > tOldestSaveDate)
+                if (save.CreationTime > tOldestSaveDate && DataPersistance.SaveExists(save.FullName + @"/AutoGalaxySave.dat"))
                 {
                     tOldestSaveDate = save.CreationTime;
                     tOldestSave = save;
                 }
             }
 
-            // The file path is appended to the chosen folder's full path, so a folder at root
-            // gives root/saves/autosave/AutoGalaxySave.dat.
-            GlobalSaveWrapper tWrapper = DataPersistance.Load(tOldestSave.FullName + @"/saves/autosave/AutoGalaxySave.dat");
+            // The file name is appended to the chosen folder's full path, so the autosave folder
+            // gives saves/autosave/AutoGalaxySave.dat.
+            GlobalSaveWrapper tWrapper = DataPersistance.Load(tOldestSave.FullName + @"/AutoGalaxySave.dat");
 
             return tWrapper;
         }

@@ -14,7 +14,8 @@ public class MusicControler : MonoBehaviour
 
     void Awake()
     {
-        // The first instance sets the static flag. Later ones are destroyed.
+        // The first instance sets the static flag. Later ones are destroyed and leave Instance as
+        // it is.
         if (!IsSpawned)
         {
             IsSpawned = true;
@@ -22,6 +23,7 @@ public class MusicControler : MonoBehaviour
         else
         {
             Destroy(gameObject);
+            return;
         }
         Instance = this;
         // Needs a camera tagged MainCamera in the scene where this spawns.
@@ -77,6 +79,7 @@ public class MusicControler : MonoBehaviour
                 CurSource.PlayOneShot(BackgroundMusic[0]);
                 ClipTime = 0;
                 _clipPlaying = BackgroundMusic[0];
+                StartCoroutine("PlayMusic");
                 break;
             // Any scene not listed ends the loop, because no new clip is shot.
             case "GalaxyViewScene":

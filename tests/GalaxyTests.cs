@@ -266,6 +266,7 @@ public class GalaxyTests
         SaveAsEmpire(4);
         Assert.True(File.Exists(Game.DataPath + "/saves/Empire/GalaxySave.dat"));
         Assert.Equal("Empire;None;Small;Cluster;" + Game.DataPath + "/saves/Empire/GalaxySave.dat", PlayerPrefs.GetString("SaveBut3"));
+        Directory.CreateDirectory(Game.DataPath + "/saves/autosave/old");
         Game.Run("send GalaxyGUI ToggleLoad");
         Assert.Equal("Empire", Game.Text("GalaxyGUI/LoadMenu/LevelBut3/CustomName"));
         Assert.Equal("Size : Small", Game.Text("GalaxyGUI/LoadMenu/AutoSaveButton/SizeLabel"));

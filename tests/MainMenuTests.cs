@@ -165,7 +165,7 @@ public class MainMenuTests
     public void LoadScreenListsSlotsAndLoadsOne()
     {
         string path = null;
-        Game.Start(p => { path = SaveSlot(p, "Mine"); WriteAutosave(p, Size.Huge, Shape.Spiral); });
+        Game.Start(p => { path = SaveSlot(p, "Mine"); WriteAutosave(p, Size.Huge, Shape.Spiral); Directory.CreateDirectory(p + "/saves/autosave/old"); });
         Game.Run("send GUI ToggleLoadingScreen");
         Assert.Equal("Mine", Game.Text("GUI/LoadScreen/LevelBut2/CustomName"));
         Assert.Equal("Size : Small", Game.Text("GUI/LoadScreen/LevelBut2/SizeLabel"));
@@ -199,7 +199,7 @@ public class MainMenuTests
     [Fact]
     public void ContinueLoadsTheAutosave()
     {
-        Game.Start(p => WriteAutosave(p, Size.Tiny, Shape.Cluster));
+        Game.Start(p => { WriteAutosave(p, Size.Tiny, Shape.Cluster); Directory.CreateDirectory(p + "/saves/autosave/old"); });
         Game.Run("send GUI ContinueGame", "frames 1");
         Assert.Equal("GalaxyViewScene", Application.loadedLevelName);
         Assert.Equal("AUTOSAV", Game.Get<WrapperHolder>("TransitionGO").SaveWrapper.NewGameOptions.GalaxyId);
@@ -229,5 +229,7 @@ public class MainMenuTests
         music.CurSource.LastOneShot = null;
         Game.Run("frames " + (int)(music.BackgroundMusic[0].length / Time.deltaTime + 2));
         Assert.Same(music.BackgroundMusic[0], music.CurSource.LastOneShot);
+        Game.Run("load mainmenu_test", "frames 1");
+        Assert.Same(music, MusicControler.Instance);
     }
 }
