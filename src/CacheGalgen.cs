@@ -22,6 +22,10 @@ public class CacheGalgen : MonoBehaviour
     /// GalaxyRuleset contains .galgen file information
     /// </summary>
     public GalaxyRuleset GalRuleset;
+    /// <summary>
+    /// The galaxy size and shape that GalRuleset was read for, as "Size Shape".
+    /// </summary>
+    public string GalaxySettings;
     public JSONNode StarGenRuleset;
 
     // Use this for initialization

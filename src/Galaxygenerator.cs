@@ -208,8 +208,10 @@ public class GalaxyGenerator : MonoBehaviour
 
 	private void LoadJson()
 	{
-        // Rules are parsed once; a CacheGO object then holds them for later loads.
-        if (GameObject.Find("CacheGO") == null)
+        // Rules are parsed once per galaxy size and shape; a CacheGO object then holds them for
+        // later loads of that galaxy.
+        var cache = GameObject.Find("CacheGO");
+        if (cache == null || cache.GetComponent<CacheGalgen>().GalaxySettings != galaxySize + " " + galaxyShape)
         {
     		TextAsset galaxyModel = (TextAsset)Resources.Load("galaxy_ruleset");
     		galaxyRuleset = JSON.Parse(galaxyModel.text);
@@ -227,11 +229,13 @@ public class GalaxyGenerator : MonoBehaviour
     		numberArms = galaxyRuleset["Galaxy"][galaxySize.ToString()][galaxyShape.ToString() + " Settings"]["Spiral Arms"].AsInt;
     		minimumDistance = galaxyRuleset["Galaxy"][galaxySize.ToString()][galaxyShape.ToString() + " Settings"]["Minimum Star Distance"].AsFloat; 
 
-            // Only the values for the size and shape of this first load are cached; later loads
-            // reuse them even if size or shape changed.
+            // Only the values for this size and shape are cached, so they replace another
+            // galaxy's.
+            if (cache != null) Destroy(cache);
             var cachedGameObject = new GameObject("CacheGO");
 
             cachedGameObject.AddComponent<CacheGalgen>().StarGenRuleset = starGenRuleset;
+            cachedGameObject.GetComponent<CacheGalgen>().GalaxySettings = galaxySize + " " + galaxyShape;
 
             var galaxyRulesetObj = new GalaxyRuleset(amount, galaxyRadius, CoreDensity, SpinRate, RandomTreshold, galaxyCoreSize, numberArms, minimumDistance);
 
@@ -318,9 +322,8 @@ public class GalaxyGenerator : MonoBehaviour
 				pos = Random.insideUnitSphere * this.galaxyRadius;
 				pos.y = 0;
 
-				// The angle is a whole number 0-359 but is passed to Sin and Cos as radians, so it
-				// spreads over the ring unevenly.
-				float dist = Random.Range(0, 360);
+				// The angle is drawn in degrees and passed to Sin and Cos as radians.
+				float dist = Random.Range(0f, 360f) * Mathf.Deg2Rad;
 
 				float x1 = Mathf.Sin(dist) * this.galaxyRadius;
 				float z1 = Mathf.Cos(dist) * this.galaxyRadius;
@@ -638,6 +641,8 @@ public class GalaxyGenerator : MonoBehaviour
 				else
 				{
 					reroll = false;
+					// An anomalous roll is rolled once more, which makes anomalies rarer.
+					starTypeRoll = Random.Range(1f, 100f);
 				}
 			}
 			break;

@@ -38,6 +38,16 @@ public class InfoBoxControler : MonoBehaviour {
         InfoBox = GameObject.Find("InfoBox");
     }
 
+    // The events outlive the scene, so a destroyed controller must not stay subscribed.
+    private void OnDestroy()
+    {
+        SystemViewPlanet.HoverPlanet -= OnHoverPlanet;
+        SystemViewPlanet.HoverPlanetDone -= OnHoverPlanetDone;
+
+        SystemViewStar.InfoBox -= CustomStarInfoBox;
+        SystemViewStar.FadeOut -= FadeOutInfoBox;
+    }
+
     //All of this is done when the system is loaded and the infobox should be available
     public void InitInfoBox(string name)
     {
@@ -48,7 +58,8 @@ public class InfoBoxControler : MonoBehaviour {
         InfoBox.SetActive(false);
         LoadNames();
 
-        // These are static events, so every call to InitInfoBox adds another handler to each one.
+        // These are static events, so every call to InitInfoBox adds another handler to each one;
+        // OnDestroy removes this controller's handlers.
         SystemViewPlanet.HoverPlanet += OnHoverPlanet;
         SystemViewPlanet.HoverPlanetDone += OnHoverPlanetDone;
 
@@ -124,7 +135,7 @@ public class InfoBoxControler : MonoBehaviour {
                 planet.ToggleOrbit();
             }
             // Cb deactivates the box when the fade finishes. OnHoverPlanet reactivates the box and
-            // does not clear this callback.
+            // clears this callback, so a fade-in that interrupts the fade-out keeps the box.
             InfoBox.GetComponent<TweenAlpha>().onFinished = Cb;
             TweenAlpha.Begin(InfoBox, FadeSpeed, 0f);
         }
@@ -149,6 +160,7 @@ public class InfoBoxControler : MonoBehaviour {
                 planet.ToggleOrbit();
             }
             InfoBox.SetActive(true);
+            InfoBox.GetComponent<TweenAlpha>().onFinished = null;
             TweenAlpha.Begin(InfoBox, FadeSpeed, Opacity);
 
             // Clearing the labels stops fields from the last planet or star staying visible on gas
@@ -191,6 +203,7 @@ public class InfoBoxControler : MonoBehaviour {
 
         InfoBox.SetActive(true);
 
+        InfoBox.GetComponent<TweenAlpha>().onFinished = null;
         TweenAlpha.Begin(InfoBox, FadeSpeed, Opacity);
         ClearInfoBox();
 
@@ -238,9 +251,9 @@ public class InfoBoxControler : MonoBehaviour {
     //exit the system
     private void Update()
     {
-        // GetMouseButton is true on every frame the right button is held, so LoadGalaxy can be
-        // called on several frames.
-        if (Input.GetMouseButton(1))
+        // GetMouseButtonDown is true only on the frame the right button is pressed, so LoadGalaxy
+        // is called once.
+        if (Input.GetMouseButtonDown(1))
         {
             GUIManager.Instance.LoadGalaxy();
         }

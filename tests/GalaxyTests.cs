@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Assets.Scripts.Galaxy;
 using Assets.Scripts.Galaxy.Planets;
 using SimpleJSON;
@@ -61,7 +62,7 @@ public class GalaxyTests
     [InlineData(Shape.Circle)]
     public void EachShapePlacesItsStarsApart(Shape shape)
     {
-        NewGalaxy("SHAPES11", Size.Large, shape);
+        NewGalaxy("SHAPES11", Size.Large, shape, anomalies: Anomalies.Average);
         var settings = Table("galaxy_ruleset")["Galaxy"]["Large"][shape + " Settings"];
         var placed = Stars().Select(s => s.transform.position).Concat(Game.Find("GalaxyViewContainer/Specials").transform.Cast<Transform>().Select(t => t.position)).ToList();
         var stars = Table("galaxy_ruleset")["Galaxy"]["Large"]["Stars"].AsInt;
@@ -98,8 +99,11 @@ public class GalaxyTests
         Assert.True(Count(young, "WhiteDwarf", "NeutronStar", "Y") < Count(old, "WhiteDwarf", "NeutronStar", "Y"));
         NewGalaxy("AGES001", Size.Legendary, anomalies: Anomalies.Many);
         var many = Count(Stars(), "B");
+        NewGalaxy("AGES001", Size.Legendary, anomalies: Anomalies.Average);
+        var average = Count(Stars(), "Y", "WhiteDwarf", "NeutronStar");
         NewGalaxy("AGES001", Size.Legendary, anomalies: Anomalies.Few);
         Assert.True(many < Count(Stars(), "B"));
+        Assert.True(Count(Stars(), "Y", "WhiteDwarf", "NeutronStar") < average);
     }
 
     [Fact]
@@ -219,6 +223,10 @@ public class GalaxyTests
         Assert.Equal("Gas Giant", Game.Text("SystemViewContainer/InfoBox/TypeSizeLabel"));
         Assert.Equal("", Game.Text("SystemViewContainer/InfoBox/PopulationLabel"));
         giant.SendMessage("OnMouseExit");
+        giant.SendMessage("OnMouseEnter");
+        Game.Run("frames 5");
+        Assert.True(Game.Find("SystemViewContainer/InfoBox").activeSelf);
+        giant.SendMessage("OnMouseExit");
         var star = Game.Find("TmpSystemViewGO/#0");
         star.SendMessage("OnMouseEnter");
         Assert.Equal(name + " ", Game.Text("SystemViewContainer/InfoBox/PlanetName"));
@@ -245,6 +253,8 @@ public class GalaxyTests
         OpenSystem(a);
         var again = InfoBoxControler.Instance.PlanetsAndLabels.First(p => p.Value == planet.Value).Key;
         Assert.InRange(again.SgtSo.OrbitAngle, 123f, 123.5f);
+        var hover = (System.Delegate)typeof(SystemViewPlanet).GetField("HoverPlanet", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        Assert.Single(hover.GetInvocationList());
         var saved = DataPersistance.Load(Game.DataPath + "/saves/autosave/AutoGalaxySave.dat");
         Assert.Equal(123f, saved.SystemsData.SystemInfos[name].PlanetsAndPositions[planet.Value], 1);
         Assert.Empty(Engine.Errors);
@@ -282,6 +292,8 @@ public class GalaxyTests
         Game.Run("send GalaxyGUI StartNewGame", "frames 1", "send GUI NewGameStart", "frames 2");
         Assert.NotEqual(map, Map());
         SaveAsEmpire(5);
+        Game.Run("send GalaxyGUI ToggleLoad", "send GalaxyGUI/LoadMenu/LevelBut4 OnClick", "frames 2");
+        Assert.Equal(map, Map());
         Game.Run("send GUIManager GoBackToMM", "frames 1", "send GUI ToggleLoadingScreen", "send GUI/LoadScreen/LevelBut4 OnClick", "frames 2");
         Assert.Equal(map, Map());
         Assert.Empty(Engine.Errors);

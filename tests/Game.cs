@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the host's first scene from a clean state: a new engine, the scripts' static fields
-/// back at their initial values, and a temporary persistentDataPath.
+/// back at their initial values, a fixed random seed, and a temporary persistentDataPath.
 /// </summary>
 public static class Game
 {
@@ -21,6 +21,8 @@ public static class Game
             if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
         }
         UICamera.currentTouchID = -1;
+        // The same random draws in each test, whatever ran before it.
+        UnityEngine.Random.seed = 1;
         if (DataPath != null && Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
         DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataPath);

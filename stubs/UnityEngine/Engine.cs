@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's runtime: the scene's objects, Awake/Start/Update/LateUpdate in
-// Unity's order, coroutines, Destroy at the end of the frame, Instantiate by cloning, and level
+// Unity's order, coroutines, Destroy at the end of the frame (with OnDestroy), Instantiate by cloning, and level
 // loading through the scene builder that the host program sets.
 using System;
 using System.Collections;
@@ -164,18 +164,25 @@ namespace UnityEngine
             if (go != null)
             {
                 foreach (Transform child in go.transform) DestroyNow(child.gameObject);
-                foreach (var comp in go._components) { comp._destroyed = true; StopCoroutines(comp as MonoBehaviour); }
+                foreach (var comp in go._components) { OnDestroy(comp); comp._destroyed = true; StopCoroutines(comp as MonoBehaviour); }
                 if (go.transform.parent != null) go.transform.parent._children.Remove(go.transform);
                 Objects.Remove(go);
                 go._destroyed = true;
             }
             else if (c != null)
             {
+                OnDestroy(c);
                 c.gameObject._components.Remove(c);
                 c._destroyed = true;
                 StopCoroutines(c as MonoBehaviour);
             }
             else obj._destroyed = true;
+        }
+
+        private static void OnDestroy(Component c)
+        {
+            var b = c as MonoBehaviour;
+            if (b != null && b._awoken) Safe(b, "OnDestroy", null);
         }
 
         internal static void Keep(Object target)
