@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's runtime: the scene's objects, Awake/Start/Update/LateUpdate in
-// Unity's order, coroutines, Destroy at the end of the frame (with OnDestroy), Instantiate by cloning, and level
-// loading through the scene builder that the host program sets.
+// Unity's order, coroutines, Destroy at the end of the frame (with OnDestroy), Instantiate by
+// cloning, and level loading through the scene builder that the host program sets.
 using System;
 using System.Collections;
 using System.Collections.Generic;
