@@ -189,10 +189,10 @@ public class GalaxyGUI : MonoBehaviour {
                 slotGO.SetActive(true);
                 var slotGOChild = slotGO.FindChild("CustomName");
                 slotGOChild.GetComponent<UILabel>().text = saveName;
-                var slotGOChildSpecies = slotGO.FindChild("ShapeLabel");
-                slotGOChildSpecies.GetComponent<UILabel>().text = "Shape : " + shape;
-                var slotGOChildShape = slotGO.FindChild("SpeciesLabel");
-                slotGOChildShape.GetComponent<UILabel>().text = "Species : " + species;
+                var slotGOChildShape = slotGO.FindChild("ShapeLabel");
+                slotGOChildShape.GetComponent<UILabel>().text = "Shape : " + shape;
+                var slotGOChildSpecies = slotGO.FindChild("SpeciesLabel");
+                slotGOChildSpecies.GetComponent<UILabel>().text = "Species : " + species;
                 var slotGOChildSize = slotGO.FindChild("SizeLabel");
                 slotGOChildSize.GetComponent<UILabel>().text = "Size : " + sizeInfo;
             }
@@ -202,10 +202,10 @@ public class GalaxyGUI : MonoBehaviour {
                 slotGO.SetActive(true);
                 var slotGOChild = slotGO.FindChild("CustomName");
                 slotGOChild.GetComponent<UILabel>().text = "Unused save slot";
-                var slotGOChildSpecies = slotGO.FindChild("ShapeLabel");
-                slotGOChildSpecies.GetComponent<UILabel>().text = "Shape : " + "None";
-                var slotGOChildShape = slotGO.FindChild("SpeciesLabel");
-                slotGOChildShape.GetComponent<UILabel>().text = "Species : " + "None";
+                var slotGOChildShape = slotGO.FindChild("ShapeLabel");
+                slotGOChildShape.GetComponent<UILabel>().text = "Shape : " + "None";
+                var slotGOChildSpecies = slotGO.FindChild("SpeciesLabel");
+                slotGOChildSpecies.GetComponent<UILabel>().text = "Species : " + "None";
                 var slotGOChildSize = slotGO.FindChild("SizeLabel");
                 slotGOChildSize.GetComponent<UILabel>().text = "Size : " + "None";
             }
@@ -223,11 +223,11 @@ public class GalaxyGUI : MonoBehaviour {
             // Autosave options hold size and shape only, so species is not shown for the autosave.
             string sizeInfo = wrapper.NewGameOptions.SelectedSize.ToString();
             string shape = wrapper.NewGameOptions.SelectedShape.ToString();
-            var test = AutoSaveGO.FindChild("SizeLabel");
+            var sizeLabel = AutoSaveGO.FindChild("SizeLabel");
             string species = "None";
-            test.GetComponent<UILabel>().text = "Size : " + sizeInfo;
-            var test1 = AutoSaveGO.FindChild("ShapeLabel");
-            test1.GetComponent<UILabel>().text = "Shape : " + shape;
+            sizeLabel.GetComponent<UILabel>().text = "Size : " + sizeInfo;
+            var shapeLabel = AutoSaveGO.FindChild("ShapeLabel");
+            shapeLabel.GetComponent<UILabel>().text = "Shape : " + shape;
         }
     }
 
@@ -357,12 +357,12 @@ public class GalaxyGUI : MonoBehaviour {
                 // active. OpenSaveMenu activates it before calling this.
                 GameObject slotGO = GameObject.Find("SaveBut" + i);
                 slotGO.FindChild("Input").GetComponentInChildren<UILabel>().text = saveName;
-                var slotGOChild = slotGO.FindChild("ShapeLabel");
-                slotGOChild.GetComponent<UILabel>().text = "Shape : " + shape;
+                var slotGOChildShape = slotGO.FindChild("ShapeLabel");
+                slotGOChildShape.GetComponent<UILabel>().text = "Shape : " + shape;
                 var slotGOChildSpecies = slotGO.FindChild("SpeciesLabel");
                 slotGOChildSpecies.GetComponent<UILabel>().text = "Species : " + species;
-                var slotGOChildShape = slotGO.FindChild("SizeLabel");
-                slotGOChildShape.GetComponent<UILabel>().text = "Size : " + sizeInfo;
+                var slotGOChildSize = slotGO.FindChild("SizeLabel");
+                slotGOChildSize.GetComponent<UILabel>().text = "Size : " + sizeInfo;
             }
             else
             {

@@ -16,15 +16,15 @@ public class GalaxyRuleset
     public int NumberArms;
     public float MinimumDistance;
 
-    public GalaxyRuleset(int amo, float gRad, float crD, float spR, float rTr, float gCS, int nmA, float minD)
+    public GalaxyRuleset(int amount, float galaxyRadius, float coreDensity, float spinRate, float randomTreshold, float galaxyCoreSize, int numberArms, float minimumDistance)
     {
-        this.Amount = amo;
-        this.GalaxyRadius = gRad;
-        this.CoreDensity = crD;
-        this.SpinRate = spR;
-        this.RandomTreshold = rTr;
-        this.GalaxyCoreSize = gCS;
-        this.NumberArms = nmA;
-        this.MinimumDistance = minD;
+        this.Amount = amount;
+        this.GalaxyRadius = galaxyRadius;
+        this.CoreDensity = coreDensity;
+        this.SpinRate = spinRate;
+        this.RandomTreshold = randomTreshold;
+        this.GalaxyCoreSize = galaxyCoreSize;
+        this.NumberArms = numberArms;
+        this.MinimumDistance = minimumDistance;
     }
 }

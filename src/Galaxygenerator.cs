@@ -265,17 +265,17 @@ public class GalaxyGenerator : MonoBehaviour
     {
         for (int i = 0; i < stars; i++)
         {
-            var sbreak = false;
+            var retry = false;
             Vector3 pos;
             // Retries until the point keeps minimumDistance from every placed object. It loops
             // forever if the disc is too full.
             do
             {
-                sbreak = false;
+                retry = false;
                 pos = Random.insideUnitSphere * radius;
                 pos.y = 0;
-                if (CheckStarPosition(pos)) sbreak = true;
-            } while (sbreak);
+                if (CheckStarPosition(pos)) retry = true;
+            } while (retry);
             BuildStar(pos);
         }
     }
@@ -311,30 +311,30 @@ public class GalaxyGenerator : MonoBehaviour
 	/// </summary>
 	private void GenerateCircle()
 	{
-		var sbreak = false;
+		var retry = false;
 
 		for (int i = 0; i < this.amount; i++)
 		{
 			Vector3 pos;
 			do
 			{
-				sbreak = false;
+				retry = false;
 				pos = Random.insideUnitSphere * this.galaxyRadius;
 				pos.y = 0;
 
 				// The angle is drawn in degrees and passed to Sin and Cos as radians.
-				float dist = Random.Range(0f, 360f) * Mathf.Deg2Rad;
+				float angle = Random.Range(0f, 360f) * Mathf.Deg2Rad;
 
-				float x1 = Mathf.Sin(dist) * this.galaxyRadius;
-				float z1 = Mathf.Cos(dist) * this.galaxyRadius;
+				float x1 = Mathf.Sin(angle) * this.galaxyRadius;
+				float z1 = Mathf.Cos(angle) * this.galaxyRadius;
 
 				pos.x = x1;
 				pos.z = z1;
 				pos.y = 0;
 
-				if (CheckStarPosition(pos)) sbreak = true;
+				if (CheckStarPosition(pos)) retry = true;
 
-			} while (sbreak);
+			} while (retry);
 			BuildStar(pos);
 		}
 	}
@@ -363,7 +363,7 @@ public class GalaxyGenerator : MonoBehaviour
 
 	private void GenerateSpiral()
 	{
-		bool sbreak = false;
+		bool retry = false;
 		Vector3 pos;
 		
 		// Integer division runs first: 250 stars at density 20 gives 250/100 = 2, times 20 = 40.
@@ -388,7 +388,7 @@ public class GalaxyGenerator : MonoBehaviour
 			{
 				do
 				{
-					sbreak = false;
+					retry = false;
 					float starDist = minimumDistance;
 					float R = fHatRandom(this.galaxyRadius);
 					float Z = fLineRandom(swingAmount);
@@ -405,14 +405,14 @@ public class GalaxyGenerator : MonoBehaviour
 					// GenerateCluster.
 					if (Vector3.Distance(Vector3.zero, pos2) < this.galaxyCoreSize)
 					{
-						sbreak = true;
+						retry = true;
 					}
 					
 					pos = pos2;
 					
 					if (CheckStarPosition(pos))
-						sbreak = true;
-				} while (sbreak);
+						retry = true;
+				} while (retry);
 
 				BuildStar(pos);
 			}
@@ -783,11 +783,11 @@ public class GalaxyGenerator : MonoBehaviour
 	/// The cache is only read; nothing here adds to it, so without entries it always loads from
 	/// Resources by path.
 	/// </summary>
-	public GameObject InstantiateObject(string path, Vector3 position, string sT) 
+	public GameObject InstantiateObject(string path, Vector3 position, string cacheKey) 
 	{
-		if (CachedPrefabs.ContainsKey(sT))
+		if (CachedPrefabs.ContainsKey(cacheKey))
 		{
-			var obj = CachedPrefabs[sT];
+			var obj = CachedPrefabs[cacheKey];
 			var inst = (GameObject)GameObject.Instantiate(obj, position, Quaternion.identity);
 			return inst;
 		}

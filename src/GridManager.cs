@@ -40,10 +40,10 @@ public class GridManager : MonoBehaviour
         // exact.
         for (float i = 0; i < gridHeight; i++) {
             for (float j = 0; j < gridWidth; j++) {
-                var test = (GameObject)Instantiate(Square);
+                var tile = (GameObject)Instantiate(Square);
                 var hexPos = new Vector2(j, i);
-                test.transform.position = calcWorldCoord(hexPos);
-                test.transform.parent = parentObj.transform;
+                tile.transform.position = calcWorldCoord(hexPos);
+                tile.transform.parent = parentObj.transform;
             }
         }
     }

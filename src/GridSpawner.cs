@@ -73,18 +73,18 @@ public class GridSpawner : MonoBehaviour {
     public Vector3 CalcWorldCoord(Vector2 gridPos) {
         Vector3 stagPos = CalcInitPos();
         float posX = stagPos.x + (gridPos.x * _tileWidth);
-        float posY = (stagPos.z - (gridPos.y * _tileHeight));
+        float posZ = (stagPos.z - (gridPos.y * _tileHeight));
 
-        return new Vector3(posX, 0f, posY);
+        return new Vector3(posX, 0f, posZ);
     }
     /// <summary>
     /// Resets every tile from the last reachability pass so a new pass starts from nothing.
     /// </summary>
     public void ClearValid() {
-        foreach (GridTile gZero in ValidTiles) {
-            gZero.renderer.material = RegularMaterial;
-            gZero.IsValidGrid = false;
-            gZero.CostToGetTo = 0;
+        foreach (GridTile tile in ValidTiles) {
+            tile.renderer.material = RegularMaterial;
+            tile.IsValidGrid = false;
+            tile.CostToGetTo = 0;
         }
         ValidTiles.Clear();
     }
@@ -248,8 +248,8 @@ public class GridSpawner : MonoBehaviour {
 
         if (Input.GetKeyDown(KeyCode.G)) {
             _gridShown = !_gridShown;
-            foreach (GridTile gridie in GridTiles) {
-                gridie.GetComponent<MeshRenderer>().enabled = _gridShown;
+            foreach (GridTile tile in GridTiles) {
+                tile.GetComponent<MeshRenderer>().enabled = _gridShown;
             }
         }
         

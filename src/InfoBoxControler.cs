@@ -134,9 +134,9 @@ public class InfoBoxControler : MonoBehaviour {
             {
                 planet.ToggleOrbit();
             }
-            // Cb deactivates the box when the fade finishes. OnHoverPlanet reactivates the box and
+            // HideWhenFaded deactivates the box when the fade finishes. OnHoverPlanet reactivates the box and
             // clears this callback, so a fade-in that interrupts the fade-out keeps the box.
-            InfoBox.GetComponent<TweenAlpha>().onFinished = Cb;
+            InfoBox.GetComponent<TweenAlpha>().onFinished = HideWhenFaded;
             TweenAlpha.Begin(InfoBox, FadeSpeed, 0f);
         }
     }
@@ -144,7 +144,7 @@ public class InfoBoxControler : MonoBehaviour {
     /// <summary>
     /// This clears itself after one run, so a later fade-in does not deactivate the box.
     /// </summary>
-    private void Cb(UITweener tweener)
+    private void HideWhenFaded(UITweener tweener)
     {
         InfoBox.SetActive(false);
         InfoBox.GetComponent<TweenAlpha>().onFinished = null;
@@ -234,7 +234,7 @@ public class InfoBoxControler : MonoBehaviour {
     private void FadeOutInfoBox()
     {
         if (InfoBox == null) return;
-        InfoBox.GetComponent<TweenAlpha>().onFinished = Cb;
+        InfoBox.GetComponent<TweenAlpha>().onFinished = HideWhenFaded;
         TweenAlpha.Begin(InfoBox, FadeSpeed, 0f);
     }
 

@@ -55,8 +55,8 @@ public class KatraxiAI : AITacticalBase
         {
             Vector3 dir = _curentTarget.GetComponent<ShipGridPlacement>().OnTile.Center - EnemyShip.transform.position;
             float rotSpeed = 2 * Time.deltaTime;
-            var test = Vector3.RotateTowards(EnemyShip.transform.forward, dir, rotSpeed, 0.0F);
-            EnemyShip.transform.rotation = Quaternion.LookRotation(test);
+            var newDir = Vector3.RotateTowards(EnemyShip.transform.forward, dir, rotSpeed, 0.0F);
+            EnemyShip.transform.rotation = Quaternion.LookRotation(newDir);
 
             // The 0.3 degree tolerance must match CheckSide, or a finished turn would not count as
             // facing the target.

@@ -44,8 +44,8 @@ public class ObjectSpawner : MonoBehaviour
                     };
 
         // Planet at grid column 15, row 6, using the first prefab name only.
-        var Planet = new Planet(15, 6, planets[0], SideEnum.Player);
-        _tacticalStore.SpawnObject(Planet);
+        var planet = new Planet(15, 6, planets[0], SideEnum.Player);
+        _tacticalStore.SpawnObject(planet);
 
         // Twelve frigates at column 20 on rows 3, 5 through 25, every other row.
         int ypos = 3;

@@ -32,20 +32,20 @@ public class GameOptionsWrapped
     /// <summary>
     /// Arguments fill the fields in order. x, y and z are not taken from them.
     /// </summary>
-    public GameOptionsWrapped(Difficulty dif, int opp, Size size, Shape shape, Richness rchn, Age age, Anomalies anom,
-        TechLevel tch, bool rnde, bool mor, string gID)
+    public GameOptionsWrapped(Difficulty difficulty, int opponents, Size size, Shape shape, Richness richness, Age age, Anomalies anomalies,
+        TechLevel techLevel, bool randEvents, bool masterOfRigel, string galaxyId)
     {
-        this.SelectedDif = dif;
-        this.Opponents = opp;
+        this.SelectedDif = difficulty;
+        this.Opponents = opponents;
         this.SelectedSize = size;
         this.SelectedShape = shape;
-        this.SelectedRichness = rchn;
+        this.SelectedRichness = richness;
         this.SelectedAge = age;
-        this.SelectedAnomalies = anom;
-        this.SelectedTech = tch;
-        this.RandEvents = rnde;
-        this.MasterOfRigel = mor;
-        this.GalaxyId = gID;
+        this.SelectedAnomalies = anomalies;
+        this.SelectedTech = techLevel;
+        this.RandEvents = randEvents;
+        this.MasterOfRigel = masterOfRigel;
+        this.GalaxyId = galaxyId;
         // Every new instance starts x, y, z at (0, 40, 0).
         this.x = 0;
         this.y = 40;

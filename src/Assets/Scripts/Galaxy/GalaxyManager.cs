@@ -192,9 +192,9 @@ namespace Assets.Scripts.Galaxy
                 return _jsonFiles[name];
             }
 
-            var starNamesJson = (TextAsset) Resources.Load(name);
-            if (starNamesJson == null) return null;
-            _jsonFiles.Add(name, JSON.Parse(starNamesJson.text));
+            var textAsset = (TextAsset) Resources.Load(name);
+            if (textAsset == null) return null;
+            _jsonFiles.Add(name, JSON.Parse(textAsset.text));
             return _jsonFiles[name];
         }
 
@@ -390,7 +390,7 @@ namespace Assets.Scripts.Galaxy
         private void SpawnPlanet(int orbit, float[] orbitAngles, string type, string name)
         {
             string typepref = string.Empty;
-            var planetSize = new[] {"Tiny", "Small", "Medium", "Large", "Huge"};
+            var planetSizes = new[] {"Tiny", "Small", "Medium", "Large", "Huge"};
             var planetRichnesess = new[] {"UltraPoor", "Poor", "Abundant", "Rich", "UltraRich"};
             var planetTypes = new[] {"Radiated", "Toxic", "Barren", "Desert", "Tundra", "Ocean", "Swamp", "Arid", "Terran", "Gaia"};
 
@@ -405,7 +405,7 @@ namespace Assets.Scripts.Galaxy
 
             // Size, richness and type are rolled independently against the orbit's row in the
             // star-class table.
-            var planetSize1 = SetPlanetSize(orbit, type, planetSize, orbitJson);
+            var planetSize = SetPlanetSize(orbit, type, planetSizes, orbitJson);
             var planetRichness = SetRichness(orbit, type, planetRichnesess, orbitJson);
             var planetType = SetPlanetType(orbit, type, planetTypes, orbitJson);
 
@@ -418,7 +418,7 @@ namespace Assets.Scripts.Galaxy
 
             // Called after SpawnRing; both write to the same orbit entry, so the ring data stays
             // alongside the planet fields.
-            SetupPlanet(orbit, orbitAngles, name, planetSize1, planetRichness, planetType);
+            SetupPlanet(orbit, orbitAngles, name, planetSize, planetRichness, planetType);
         }
 
         private void SpawnRing(int orbit, string name)
@@ -460,11 +460,11 @@ namespace Assets.Scripts.Galaxy
         {
             var planetType = string.Empty;
             var planetTypeRoll = Random.Range(1, 101);
-            foreach (var type2 in planetTypes)
+            foreach (var planetTypeName in planetTypes)
             {
-                if ((planetTypeRoll >= orbitJson[type + "Type"]["PlanetOrbit" + orbit][type2 + "Min"].AsInt) && (planetTypeRoll <= orbitJson[type + "Type"]["PlanetOrbit" + orbit][type2 + "Max"].AsInt))
+                if ((planetTypeRoll >= orbitJson[type + "Type"]["PlanetOrbit" + orbit][planetTypeName + "Min"].AsInt) && (planetTypeRoll <= orbitJson[type + "Type"]["PlanetOrbit" + orbit][planetTypeName + "Max"].AsInt))
                 {
-                    planetType = type2;
+                    planetType = planetTypeName;
                 }
             }
 
@@ -491,17 +491,17 @@ namespace Assets.Scripts.Galaxy
 
         private static string SetPlanetSize(int orbit, string type, string[] planetSizes, JSONNode orbitJson)
         {
-            var planetSize1 = string.Empty;
+            var planetSize = string.Empty;
             var planetSizeRoll = Random.Range(1, 11);
             foreach (var size in planetSizes)
             {
                 if ((planetSizeRoll >= orbitJson[type + "Type"]["PlanetOrbit" + orbit][size + "Min"].AsInt) && (planetSizeRoll <= orbitJson[type + "Type"]["PlanetOrbit" + orbit][size + "Max"].AsInt))
                 {
-                    planetSize1 = size;
+                    planetSize = size;
                 }
             }
 
-            return planetSize1;
+            return planetSize;
         }
 
         /// <summary>
@@ -625,13 +625,13 @@ namespace Assets.Scripts.Galaxy
                         var fr = Quaternion.Euler(new Vector3(0, 0, _starSystems[_currentSystem][node][orbit]["Tilt"].AsFloat * Mathf.Sin(orbitRotation)));
                         var planet_type = (string)_starSystems[_currentSystem][node][orbit]["Type"];
                         string planet_size = null;
-                        string num = null;
+                        string planet_richness = null;
                         // Only GasGiant1 to GasGiant3 are excluded here, so GasGiant4 and
                         // GasGiant5 also read Size and Richness, which come back empty.
                         if (planet_type != "GasGiant1" && planet_type != "GasGiant2" && planet_type != "GasGiant3")
                         {
                             planet_size = (string)_starSystems[_currentSystem][node][orbit]["Size"];
-                            num = (string)_starSystems[_currentSystem][node][orbit]["Richness"];
+                            planet_richness = (string)_starSystems[_currentSystem][node][orbit]["Richness"];
                         }
                 
                         var posOrbit = Vector3.zero;

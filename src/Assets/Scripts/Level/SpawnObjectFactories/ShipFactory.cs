@@ -44,10 +44,10 @@ namespace Assets.Scripts.Level.SpawnObjectFactories {
             base.SpawnObjectInTheGrid( gm, so );
             // Raises the ship 0.01 units above the grid position so it sits just over the grid
             // surface.
-            var g = (GameObject)UnityEngine.Object.Instantiate( _gameObject, new Vector3( _realWoldPos.x, _realWoldPos.y + .01f, _realWoldPos.z ), Quaternion.identity );
-            var shipGridPlacement = g.AddComponent<ShipGridPlacement>();
+            var shipObject = (GameObject)UnityEngine.Object.Instantiate( _gameObject, new Vector3( _realWoldPos.x, _realWoldPos.y + .01f, _realWoldPos.z ), Quaternion.identity );
+            var shipGridPlacement = shipObject.AddComponent<ShipGridPlacement>();
             shipGridPlacement.ShipDir = (so as Ship).InitialDirection;
-            sa = g.AddComponent<ShipAttributes>();
+            sa = shipObject.AddComponent<ShipAttributes>();
             // Components attach first, so SetShipAttributes works out the speed from the space they use.
             _socFactory.AttachComponentAttributes( sa, so.SpawnObjectComponents );
             SetShipAttributes( ref sa, so as Ship );
