@@ -693,7 +693,7 @@ public class GalaxyGenerator : MonoBehaviour
         for (int i = 0; i < galaxy.Count; i++)
         {
             // The 20-unit gap to existing nebulae limits how many can cluster.
-            if (galaxy[i].GetComponent<Star>().GetType().Contains("NeutronStar") && CanSpawnNebulae(galaxy[i].transform.position, 20f))
+            if (galaxy[i].GetComponent<Star>().GetStarType().Contains("NeutronStar") && CanSpawnNebulae(galaxy[i].transform.position, 20f))
             {
                 int nebulaeRandom = Random.Range(0, nebulaeColor.Length);
                 int nebulaeSizeRandom = Random.Range(0, nebulaeSize.Length);

@@ -41,10 +41,9 @@ public class Star : MonoBehaviour
     }
 
     /// <summary>
-    /// This hides Object.GetType with a different meaning. It returns the star type string, not the
-    /// runtime type.
+    /// The star type string, such as "G" or "NeutronStar3".
     /// </summary>
-    public string GetType()
+    public string GetStarType()
     {
         return _type;
     }

@@ -29,7 +29,7 @@ public class GalaxyTests
 
     private static string Map()
     {
-        return string.Join(";", Stars().Select(s => s.GetStarName() + "@" + s.transform.position + ":" + s.GetType())) + Dump(GalaxyManager._starSystems);
+        return string.Join(";", Stars().Select(s => s.GetStarName() + "@" + s.transform.position + ":" + s.GetStarType())) + Dump(GalaxyManager._starSystems);
     }
 
     private static void OpenSystem(int star)
@@ -79,13 +79,13 @@ public class GalaxyTests
         var nebulae = Game.Find("GalaxyViewContainer/Stars").transform.Cast<Transform>().Where(t => t.tag == "Nebulae").ToList();
         Assert.NotEmpty(nebulae);
         Assert.All(nebulae, t => Assert.Equal(0, t.position.y));
-        var neutron = Stars().First(s => s.GetType().StartsWith("NeutronStar")).transform.position;
+        var neutron = Stars().First(s => s.GetStarType().StartsWith("NeutronStar")).transform.position;
         Assert.Contains(nebulae, t => new Vector2(t.position.x - neutron.x, t.position.z - neutron.z).magnitude <= 3);
     }
 
     private static int Count(IEnumerable<Star> stars, params string[] types)
     {
-        return stars.Count(s => types.Any(t => s.GetType().StartsWith(t)));
+        return stars.Count(s => types.Any(t => s.GetStarType().StartsWith(t)));
     }
 
     [Fact]
@@ -118,7 +118,7 @@ public class GalaxyTests
         foreach (var star in Stars())
         {
             var system = GalaxyManager._starSystems[star.GetStarName()];
-            var maxOrbits = Enumerable.Range(1, 10).Max(i => starGen["Class"][star.GetType()]["SatelliteRoll" + i].AsInt);
+            var maxOrbits = Enumerable.Range(1, 10).Max(i => starGen["Class"][star.GetStarType()]["SatelliteRoll" + i].AsInt);
             foreach (var orbit in system["Planets"].Keys)
             {
                 var planet = system["Planets"][orbit];
@@ -199,7 +199,7 @@ public class GalaxyTests
         NewGalaxy("INFOBOX", Size.Huge);
         var index = SystemWith(p => p.Keys.Any(o => p[o]["Type"].Value.StartsWith("GasGiant")) && p.Keys.Any(o => p[o]["Size"] != null));
         var name = Stars()[index].GetStarName();
-        var type = Stars()[index].GetType();
+        var type = Stars()[index].GetStarType();
         OpenSystem(index);
         Assert.True(Game.Find("SystemViewContainer").activeSelf);
         Assert.False(Game.Find("GalaxyViewContainer").activeSelf);
