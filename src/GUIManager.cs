@@ -49,7 +49,6 @@ public class GUIManager : MonoBehaviour
         // The default DateTime is the minimum value, so any subfolder that holds an autosave is
         // newer. Without one, latestSave stays at the autosave folder itself.
         System.DateTime autoCreation = new System.DateTime();
-        autoCreation = new System.DateTime();
         DirectoryInfo latestSave = autoDIR;
 
         foreach (DirectoryInfo subDir in autoSubDIR)

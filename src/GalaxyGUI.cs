@@ -239,7 +239,6 @@ public class GalaxyGUI : MonoBehaviour {
             DirectoryInfo autoDIR = new DirectoryInfo(Application.persistentDataPath + "/saves/autosave");
             DirectoryInfo[] autoSubDIR = autoDIR.GetDirectories();
             System.DateTime autoCreation = new System.DateTime();
-            autoCreation = new System.DateTime();
             DirectoryInfo latestSave = autoDIR;
 
             foreach (DirectoryInfo subDir in autoSubDIR)

@@ -399,16 +399,14 @@ public class GalaxyGenerator : MonoBehaviour
 					float y = (R * Mathf.Sin((Mathf.PI / 180.0f) * (rotationDegree + (R * this.SpinRate) + Z)));
 
 					// Applies a random displacement factor to the placemet of stars, otherwise stars would sit perfectly on a curve
-					Vector3 pos2 = new Vector3(Random.Range(x - this.RandomTreshold, x + this.RandomTreshold), 0, Random.Range(y - this.RandomTreshold, y + this.RandomTreshold));
+					pos = new Vector3(Random.Range(x - this.RandomTreshold, x + this.RandomTreshold), 0, Random.Range(y - this.RandomTreshold, y + this.RandomTreshold));
 					
 					// Arm stars inside the core radius are rejected, leaving the core to
 					// GenerateCluster.
-					if (Vector3.Distance(Vector3.zero, pos2) < this.galaxyCoreSize)
+					if (Vector3.Distance(Vector3.zero, pos) < this.galaxyCoreSize)
 					{
 						retry = true;
 					}
-					
-					pos = pos2;
 					
 					if (CheckStarPosition(pos))
 						retry = true;
@@ -665,7 +663,7 @@ public class GalaxyGenerator : MonoBehaviour
 		Vector3 labelPos = new Vector3(star.collider.bounds.center.x, star.collider.bounds.center.y - this.LabelOffsetY, star.collider.bounds.center.z);
         var labelGameObject = (GameObject)GameObject.Instantiate(this.LabelGameObject, labelPos, Quaternion.identity);
 		
-		labelGameObject.AddComponent<GalaxyViewLabel>().SystemName = starName["System Name"].Value.ToString();
+		labelGameObject.AddComponent<GalaxyViewLabel>().SystemName = starName["System Name"].Value;
 		labelGameObject.transform.parent = star.transform;
 		labelGameObject.transform.Rotate(new Vector3(-90, 0, 0));
 		
@@ -675,8 +673,7 @@ public class GalaxyGenerator : MonoBehaviour
 
 	private JSONNode GetSystemName()
 	{
-		var name = this.galaxyManager.RequestStarSystemName(null);
-		return name;
+		return this.galaxyManager.RequestStarSystemName(null);
 	}
 
     /// <summary>
@@ -787,12 +784,9 @@ public class GalaxyGenerator : MonoBehaviour
 	{
 		if (CachedPrefabs.ContainsKey(cacheKey))
 		{
-			var obj = CachedPrefabs[cacheKey];
-			var inst = (GameObject)GameObject.Instantiate(obj, position, Quaternion.identity);
-			return inst;
+			return (GameObject)GameObject.Instantiate(CachedPrefabs[cacheKey], position, Quaternion.identity);
 		}
-		var cacheInst = (GameObject)GameObject.Instantiate(((GameObject)Resources.Load(path)), position, Quaternion.identity);
-        return cacheInst;
+		return (GameObject)GameObject.Instantiate(Resources.Load(path), position, Quaternion.identity);
 	}
 
 	private void FlagNebulaes()
@@ -806,7 +800,7 @@ public class GalaxyGenerator : MonoBehaviour
 
 				// The colour is capitalised, for example "blue" becomes "Blue", giving the flag
 				// "Nebula_Blue".
-				var neb = spl[1][0].ToString().ToUpper() + spl[1].ToString().Substring(1);
+				var neb = spl[1][0].ToString().ToUpper() + spl[1].Substring(1);
 
 				var size = spl[2].Replace("(Clone)", string.Empty);
 				float searchRadius = 0;

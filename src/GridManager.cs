@@ -20,8 +20,7 @@ public class GridManager : MonoBehaviour
 
     private Vector3 calcInitPos()
     {
-        var initPos = new Vector3(0, 0, 0);
-        return initPos;
+        return new Vector3(0, 0, 0);
     }
 
     public Vector3 calcWorldCoord(Vector2 gridPos)

@@ -91,8 +91,7 @@ public class GridSpawner : MonoBehaviour {
 
 
     private Vector3 CalcInitPos() {
-        Vector3 stagPos = new Vector3(0, 0, 0);
-        return stagPos;
+        return new Vector3(0, 0, 0);
     }
 
     public struct IntCoord {
@@ -131,7 +130,7 @@ public class GridSpawner : MonoBehaviour {
                 obj.GetComponent<GridTile>().Row = (int)j + 1;
                 obj.GetComponent<GridTile>().Column = (int)i + 1;
 
-                Vector2 gridPos = new Vector2((float)j, (float)i);
+                Vector2 gridPos = new Vector2(j, i);
                 obj.transform.position = CalcWorldCoord(gridPos);
                 obj.transform.parent = hexGridObject.transform;
 
@@ -322,9 +321,7 @@ public class GridSpawner : MonoBehaviour {
         Vector2 enemyPos = new Vector2(enemyGridTile.OnTile.Row, enemyGridTile.OnTile.Column);
         Vector2 targetPos = new Vector2(targetGridTile.OnTile.Row, targetGridTile.OnTile.Column);
 
-        float dis = Vector2.Distance(enemyPos, targetPos);
-
-        return dis;
+        return Vector2.Distance(enemyPos, targetPos);
     }
 
     public float GridDistance(GridTile enemy, GridTile target) {
@@ -332,9 +329,7 @@ public class GridSpawner : MonoBehaviour {
         Vector2 enemyPos = new Vector2(enemy.Row, enemy.Column);
         Vector2 targetPos = new Vector2(target.Row, target.Column);
 
-        float dis = Vector2.Distance(enemyPos, targetPos);
-
-        return dis;
+        return Vector2.Distance(enemyPos, targetPos);
     }
 
     /// <summary>

@@ -50,8 +50,7 @@ public class GridTile : MonoBehaviour {
     /// </summary>
     public float SampleDistance() {
         
-        float distance = Vector3.Distance(this.Center, GridSpawner.DestinationGrid.Center);
-        return distance;
+        return Vector3.Distance(this.Center, GridSpawner.DestinationGrid.Center);
     }
 
     public void SetShip(GameObject ship) {

@@ -189,8 +189,7 @@ public class MainMenuGUI : MonoBehaviour
 
             // Starts at DateTime's minimum, so any folder that holds an autosave is newer and
             // replaces it; despite the names this keeps the newest such folder.
-            DateTime tOldestSaveDate;
-            tOldestSaveDate = new DateTime();
+            DateTime tOldestSaveDate = new DateTime();
 
             // Stays the autosave folder itself when no subfolder holds an autosave.
             DirectoryInfo tOldestSave = tSavesDir;
@@ -610,7 +609,7 @@ public class MainMenuGUI : MonoBehaviour
 			
 			OptionsGO.FindChild("DropDownDPM").GetComponentInChildren<UIPopupList>().selection = displayModeResult;
 
-            bool tVsyncResult = QualitySettings.vSyncCount > 0 ? true : false;
+            bool tVsyncResult = QualitySettings.vSyncCount > 0;
 
             OptionsGO.FindChild("VSyncCB").GetComponent<UICheckbox>().isChecked = tVsyncResult;
 			
@@ -648,7 +647,7 @@ public class MainMenuGUI : MonoBehaviour
 
         int refreshRate = int.Parse(OptionsGO.FindChild("RefreshrateDD").GetComponentInChildren<UIPopupList>().selection.Replace("Hz", string.Empty));
 
-        bool fullscreenResult = OptionsGO.FindChild("DropDownDPM").GetComponentInChildren<UIPopupList>().selection == "Fullscreen" ? true : false;
+        bool fullscreenResult = OptionsGO.FindChild("DropDownDPM").GetComponentInChildren<UIPopupList>().selection == "Fullscreen";
 
         Screen.SetResolution(width, height, fullscreenResult, refreshRate);
 

@@ -112,7 +112,7 @@ public class ShieldFacing : MonoBehaviour {
 	private void calculateRadialFactor() {
 
 		// Fraction of full strength, for example 15 of 30 gives 0.5.
-		radialFactor = shieldFacingStrenght / maxStrenght * 1;
+		radialFactor = shieldFacingStrenght / maxStrenght;
 		radialFactorAnimation = radialFactor;
 	}
 }

@@ -51,7 +51,7 @@ public class Star : MonoBehaviour
     private void OnMouseDown()
     {
         // The current system name is stored before LoadSystem so the loaded view can read it.
-        GameManager.Instance.CurentSystemName = _name["System Name"].Value.ToString();
+        GameManager.Instance.CurentSystemName = _name["System Name"].Value;
         GameManager.Instance.LoadSystem(_name["System Name"], _name);
     }
 }

@@ -290,11 +290,10 @@ namespace Assets.Scripts.Galaxy
         {
             var satTypes = new[] {"Asteroid", "CompStar", "GasGiant", "Planet"};
             var roll = Random.Range(1, 11);
-            var sType = (string) null;
 
             // Rolls 1 to 10 against the Min and Max ranges for this orbit in SystemGen to pick
             // asteroid, companion star, gas giant or planet.
-            sType = GetSatType(orbit, satTypes, roll, sType);
+            var sType = GetSatType(orbit, satTypes, roll, null);
             // A gas giant in orbit 1 is rerolled while numOfGasGiants is at most 2; the loop only
             // stops when a different type is rolled.
             while (orbit == 1 && sType == "GasGiant" && numOfGasGiants <= 2)
@@ -580,8 +579,7 @@ namespace Assets.Scripts.Galaxy
                                 string compStarType = _starSystems[_currentSystem][node][star][orbit]["type"];
                                 var tmpStarType = string.Empty;
                                 var currentOrbitDist = GetOrbitDistance(int.Parse(orbit));
-                                Vector3 markerPos01;
-                                markerPos01 = new Vector3();
+                                var markerPos01 = new Vector3();
 
                                 var starRotation = Random.Range(0, 360);
                                 var compMK = string.Empty;
@@ -679,7 +677,7 @@ namespace Assets.Scripts.Galaxy
 
                         var thisPlanet = planetObject.GetComponent<SystemViewPlanet>();
                         thisPlanet.init(currentOrbitDist, _starSystems[_currentSystem][node][orbit]["Angle"].AsFloat);
-                        thisPlanet.SetInfo(_currentSystem, orbit, _starSystems[_currentSystem][node][orbit]["Type"].Value.ToString(), _starSystems[_currentSystem][node][orbit]["Size"].Value.ToString(), _starSystems);
+                        thisPlanet.SetInfo(_currentSystem, orbit, _starSystems[_currentSystem][node][orbit]["Type"].Value, _starSystems[_currentSystem][node][orbit]["Size"].Value, _starSystems);
                         thisPlanet.ThisVectorLine = newLine;
                     }
                 }

@@ -131,7 +131,7 @@ namespace Assets.Scripts.Level.SpawnObjectFactories {
             // Speed drops linearly to half of BaseSpeed when the space is fully used. For example,
             // 50 of 100 used with BaseSpeed 6 gives 0.75 * 6 = 4.5.
             if( sa.UsedSpace <= sa.TotalSpace ) {
-                sa.FullShipSpeed = (1 - ((double)sa.UsedSpace / (double)sa.TotalSpace) / 2) * sa.BaseSpeed;
+                sa.FullShipSpeed = (1 - ((double)sa.UsedSpace / sa.TotalSpace) / 2) * sa.BaseSpeed;
             }
             else {
                 // When used space exceeds capacity, the ship gets the unreduced BaseSpeed.
