@@ -188,24 +188,24 @@ public class MainMenuGUI : MonoBehaviour
             DirectoryInfo[] tSaveChildren = tSavesDir.GetDirectories();
 
             // Starts at DateTime's minimum, so any folder that holds an autosave is newer and
-            // replaces it; despite the names this keeps the newest such folder.
-            DateTime tOldestSaveDate = new DateTime();
+            // replaces it; this keeps the newest such folder.
+            DateTime tNewestSaveDate = new DateTime();
 
             // Stays the autosave folder itself when no subfolder holds an autosave.
-            DirectoryInfo tOldestSave = tSavesDir;
+            DirectoryInfo tNewestSave = tSavesDir;
 
             foreach (DirectoryInfo save in tSaveChildren)
             {
-                if (save.CreationTime > tOldestSaveDate && DataPersistance.SaveExists(save.FullName + @"/AutoGalaxySave.dat"))
+                if (save.CreationTime > tNewestSaveDate && DataPersistance.SaveExists(save.FullName + @"/AutoGalaxySave.dat"))
                 {
-                    tOldestSaveDate = save.CreationTime;
-                    tOldestSave = save;
+                    tNewestSaveDate = save.CreationTime;
+                    tNewestSave = save;
                 }
             }
 
             // The file name is appended to the chosen folder's full path, so the autosave folder
             // gives saves/autosave/AutoGalaxySave.dat.
-            GlobalSaveWrapper tWrapper = DataPersistance.Load(tOldestSave.FullName + @"/AutoGalaxySave.dat");
+            GlobalSaveWrapper tWrapper = DataPersistance.Load(tNewestSave.FullName + @"/AutoGalaxySave.dat");
 
             return tWrapper;
         }
