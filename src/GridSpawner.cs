@@ -377,7 +377,7 @@ public class GridSpawner : MonoBehaviour {
             min = counterClockWise;
         }
 
-        return Mathf.Abs(min * 2);
+        return Mathf.Abs(min * LORConstants.ROTATION_COST);
 
     }
 

@@ -31,7 +31,7 @@ public class GridTile : MonoBehaviour {
     /// <summary>
     /// Unused here; turning cost comes from GridSpawner.CalculateRotationCost.
     /// </summary>
-    private int _rotationCost = 2;
+    private int _rotationCost = LORConstants.ROTATION_COST;
 
     public static event DelegateShipInfo GridShipHover;
     public static event DelegateNothing GridShipExitHover;

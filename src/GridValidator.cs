@@ -21,7 +21,7 @@ public class GridValidator : MonoBehaviour {
 
     void Awake() {
         Instance = this;
-        _rotationCost = 2;
+        _rotationCost = LORConstants.ROTATION_COST;
 
     }
 
