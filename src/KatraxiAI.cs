@@ -250,5 +250,5 @@ public class KatraxiAI : AITacticalBase
         }
         Target = optimal;
     }
+    #endregion
 }
-#endregion
