@@ -47,13 +47,13 @@ public class ObjectSpawner : MonoBehaviour
         var planet = new Planet(15, 6, planets[0], SideEnum.Player);
         _tacticalStore.SpawnObject(planet);
 
-        // Twelve frigates at column 20 on rows 3, 5 through 25, every other row.
-        int ypos = 3;
+        // Twelve frigates on row 20 at columns 3, 5 through 25, every other column.
+        int xpos = 3;
 
         for (int i = 0; i < 12; i++)
         {
             var hfFrigate = new Ship(
-                ypos, 
+                xpos, 
                 20, 
                 "HF_Model", 
                 SideEnum.Player, 
@@ -67,9 +67,9 @@ public class ObjectSpawner : MonoBehaviour
                 ShipDirection.East, 
                 new BeamWeapon(BeamWeaponsEnum.Disruptor));
             _tacticalStore.SpawnObject(hfFrigate);
-            ypos += 2;
+            xpos += 2;
         }
-        // Twenty-three ships at column 22 fill consecutive rows 3 through 25.
+        // Twenty-three ships on row 22 fill consecutive columns 3 through 25.
         int hsCruiserPos = 3;
         for (int i = 0; i < 23; i++)
         {
@@ -90,7 +90,7 @@ public class ObjectSpawner : MonoBehaviour
             _tacticalStore.SpawnObject(hcloudCruiser);
             hsCruiserPos++;
         }
-        // Three ships at column 18 on rows 10, 14 and 18.
+        // Three ships on row 18 at columns 10, 14 and 18.
         int cruiserPos = 10;
         for (int i = 0; i < 3; i++)
         {
@@ -117,7 +117,7 @@ public class ObjectSpawner : MonoBehaviour
 
 
 
-        // Twelve enemy ships at column 60 on rows 5 through 27, two apart.
+        // Twelve enemy ships on row 60 at columns 5 through 27, two apart.
         int kfPos = 5;
         for (int i = 0; i < 12; i++)
         {
@@ -139,7 +139,7 @@ public class ObjectSpawner : MonoBehaviour
             kfPos += 2;
         }
 
-        // Ten more at column 58 on rows 7 through 25, two apart.
+        // Ten more on row 58 at columns 7 through 25, two apart.
         kfPos = 7;
 
         for (int i = 0; i < 10; i++)
@@ -162,7 +162,7 @@ public class ObjectSpawner : MonoBehaviour
             kfPos += 2;
         }
 
-        // Fourteen at column 62 on rows 3 through 29, two apart. All enemies face West toward the
+        // Fourteen on row 62 at columns 3 through 29, two apart. All enemies face West toward the
         // player fleet.
         int kcCruiserPos = 3;
         for (int i = 0; i < 14; i++)
