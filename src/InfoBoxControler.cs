@@ -134,8 +134,9 @@ public class InfoBoxControler : MonoBehaviour {
             {
                 planet.ToggleOrbit();
             }
-            // HideWhenFaded deactivates the box when the fade finishes. OnHoverPlanet reactivates the box and
-            // clears this callback, so a fade-in that interrupts the fade-out keeps the box.
+            // HideWhenFaded deactivates the box when the fade finishes. OnHoverPlanet reactivates
+            // the box and clears this callback, so a fade-in that interrupts the fade-out keeps the
+            // box.
             InfoBox.GetComponent<TweenAlpha>().onFinished = HideWhenFaded;
             TweenAlpha.Begin(InfoBox, FadeSpeed, 0f);
         }
